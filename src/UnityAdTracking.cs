@@ -1,0 +1,8 @@
+using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
+using UnityEngine;
+
+public class UnityAdTracking : MonoBehaviour
+{
+
+}

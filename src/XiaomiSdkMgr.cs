@@ -1,0 +1,7 @@
+using MyMiSDK;
+using UnityEngine;
+
+public class XiaomiSdkMgr : MonoBehaviour
+{
+
+}
