@@ -9,9 +9,8 @@ using SC_Protocol;
 using CodeStage.AntiCheat.ObscuredTypes;
 using NetSockets;
 using LitJson;
-using UnityAndroidCommon;
+using static UnityAndroidCommon;
 using NetLogicEvent = NetSockets.SocketComponentLogicEvents;
-using StruPlayerCoutrolType = SC_Protocol.StruPlayerCoutrolType;
 #region  网络GameLogic部分
 public class NetLogicFunc
 {
@@ -1142,7 +1141,7 @@ public class NetLogicFunc
     static public void OnNoticeLoginRewardResult(SC_Protocol.NoticeLoginRewardResult param)
     {
         SDebug.Log("OnNoticeLoginRewardResult!!!!!!!!!!!!");
-        if (param.m_result == NoticeLoginRewardResult.Result.Success)
+        if (param.m_result == NoticeLoginRewardResult.Result.GoldCoin)
         {
             FishGameApp.Instance.DataCenter.LoginRewardState = NetPlayerData.Type.HaveGet;
 

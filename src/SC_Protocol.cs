@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-public class SC_Protocol
+namespace SC_Protocol
 {
     // 心跳包
     public class HeartBeat : BaseProtocol
@@ -149,9 +149,7 @@ public class SC_Protocol
             PackPacket packet = new PackPacket();
             packet.PushByte((byte)m_result);
             packet.PushByte(m_state);
-            // The user ID is cast through UInt32 before being pushed as UInt64, so only its low 32
-            // bits reach the packet; UnPack reads a full 8 bytes back into m_userID.
-            packet.PushUInt64((UInt32)m_userID);
+            packet.PushUInt64(m_userID);
 	        MakePacket(packet);
 	        return packet;
         }

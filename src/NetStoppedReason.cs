@@ -1,0 +1,8 @@
+namespace NetSockets
+{
+    public enum NetStoppedReason
+    {
+        UnKnown,
+        ComponentStopped,
+    }
+}

@@ -1,0 +1,73 @@
+// Stand-in for Unity's Android bridge: AndroidJavaObject / AndroidJavaClass hand every call to the
+// Java-side stand-in (JavaSide) instead of a Java VM.
+using System;
+
+namespace UnityEngine
+{
+    public class AndroidJavaObject : IDisposable
+    {
+        private readonly string m_className;
+        private bool m_disposed;
+
+        public AndroidJavaObject(string className, params object[] args)
+        {
+            m_className = className;
+        }
+
+        public T GetStatic<T>(string fieldName)
+        {
+            return As<T>(JavaSide.GetStatic(ClassName(), fieldName));
+        }
+
+        public void Call(string methodName, params object[] args)
+        {
+            JavaSide.Call(ClassName(), methodName, args);
+        }
+
+        public T Call<T>(string methodName, params object[] args)
+        {
+            return As<T>(JavaSide.Call(ClassName(), methodName, args));
+        }
+
+        public void CallStatic(string methodName, params object[] args)
+        {
+            JavaSide.Call(ClassName(), methodName, args);
+        }
+
+        public T CallStatic<T>(string methodName, params object[] args)
+        {
+            return As<T>(JavaSide.Call(ClassName(), methodName, args));
+        }
+
+        public void Dispose()
+        {
+            m_disposed = true;
+        }
+
+        public override string ToString()
+        {
+            return m_className;
+        }
+
+        private string ClassName()
+        {
+            if (m_disposed)
+            {
+                throw new ObjectDisposedException(m_className);
+            }
+            return m_className;
+        }
+
+        private static T As<T>(object value)
+        {
+            return value is T t ? t : default(T);
+        }
+    }
+
+    public class AndroidJavaClass : AndroidJavaObject
+    {
+        public AndroidJavaClass(string className) : base(className)
+        {
+        }
+    }
+}
