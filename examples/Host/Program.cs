@@ -1,8 +1,10 @@
 // The host: does the engine's part for the game. It starts the stand-in servers of stubs/GameServer
 // (unless --no-server), builds the scene, runs frames, and carries out typed lines:
 //   <object> <method> [arg]        a click or an SDK callback, by SendMessage
-//   <Type>.<Method> [args]         a call, e.g. NetLogicFunc.RequestAccountLogin
+//   <Type>.<Method> [args]         a call, e.g. NetLogicFunc.RequestAccountLogin (a field or property
+//                                  named so prints its value)
 //   <Type>.<path> = <value>        e.g. FishGameApp.Instance.DataLogin.Account = tester01
+//                                  (or <object>.<Component>.<path>, e.g. input0.UIInput.value = 1)
 //   show [object]                  the UI state, open dialogs and the active labels and sprites
 //   quit
 using System;
@@ -75,6 +77,11 @@ public static class Program
                 Console.WriteLine("error: " + inner.GetType().Name + ": " + inner.Message);
             }
             Frames(0.5);
+            // As a person would, it waits while a loading screen is up (at most 5 s).
+            for (int i = 0; i < 10 && (UILoadingWidget.Instance.gameObject.activeSelf || UISceneLoadingWidget.Instance.gameObject.activeSelf); i++)
+            {
+                Frames(0.5);
+            }
         }
         Console.WriteLine(Application.QuitRequested ? "The game quit." : "Bye.");
         if (GameServer.Instance != null)
@@ -141,7 +148,12 @@ public static class Program
             string name = words[0].Substring(dot + 1);
             string[] parts = rest.Length == 0 ? new string[0] : rest.Split(' ');
             MethodInfo method = type.GetMethods(ANY).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parts.Length)
-                ?? type.GetMethods(ANY).First(m => m.Name == name);
+                ?? type.GetMethods(ANY).FirstOrDefault(m => m.Name == name);
+            if (method == null)
+            {
+                Console.WriteLine("= " + Resolve(words[0]));
+                return;
+            }
             ParameterInfo[] parameters = method.GetParameters();
             object[] values = new object[parameters.Length];
             for (int i = 0; i < parameters.Length; i++)
@@ -183,12 +195,23 @@ public static class Program
     private static object Resolve(string path)
     {
         string[] names = path.Split('.');
-        object target = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(names[0])).FirstOrDefault(t => t != null);
+        Func<string, Type> find = delegate (string name)
+        {
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
+        };
+        object target = find(names[0]);
+        int first = 1;
+        if (target == null && GameObject.Find(names[0]) != null && names.Length > 1)
+        {
+            // An object of the scene and one of its components, e.g. UIHuafei/inputObj/input0.UIInput.
+            target = typeof(GameObject).GetMethod("GetComponent", Type.EmptyTypes).MakeGenericMethod(find(names[1])).Invoke(GameObject.Find(names[0]), null);
+            first = 2;
+        }
         if (target == null)
         {
-            throw new ArgumentException("No type " + names[0]);
+            throw new ArgumentException("No type or object " + names[0]);
         }
-        for (int i = 1; i < names.Length; i++)
+        for (int i = first; i < names.Length; i++)
         {
             Type type = target as Type ?? target.GetType();
             object instance = target is Type ? null : target;

@@ -33,10 +33,16 @@ public static class Scene
         Template(huafei, "itemStorage", "itemScrollView", typeof(UIHuafeiItem), "HuafeiItem");
         Template(huafei, "exchangeLogStorage", "exchangeLogScrollView", typeof(UIHuafeiExchgItem), "ExchgItem");
         Wire(huafei.inputObj.AddComponent<UIHuafeiSubmit>());
+        Under(huafei, "mainObj", "itemScrollView", "submitBtn", "exchangeLogBtn");
+        Under(huafei, "exchangeLogObj", "exchangeLogScrollView", "chgEmptyLabel");
         Template(Add<UIHuafeiHelp>("UIHuafeiHelp", root), "storage", "scrollView", typeof(UIRoomItem), "RoomItem");
         Add<UIHuodong>("UIHuodong", root);
-        Add<UIHuodongGift>("UIHuodongGift", root);
-        Template(Add<UIIap>("UIIap", root), "itemStorage", "scrollView", typeof(UIIapItem), "IapItem");
+        UIHuodongGift gift = Add<UIHuodongGift>("UIHuodongGift", root);
+        Under(gift, "gift", "giftTitleLabel", "giftButtonLabel", "m_UIButton");
+        Under(gift, "share", "qqShareNum", "weixinShareNum", "pyqShareNum", "qqkjShareNum");
+        UIIap iap = Add<UIIap>("UIIap", root);
+        Template(iap, "itemStorage", "scrollView", typeof(UIIapItem), "IapItem");
+        Under(iap, "mainObj", "scrollView", "duihuanBtn");
         Template(Add<UILeadboard>("UILeadboard", root), "itemStorage", "scrollView", typeof(LeadboardItem), "LeadboardItem");
 
         GameObject fade = new GameObject("FadeSprite");
@@ -112,6 +118,22 @@ public static class Scene
             }
         }
         return component;
+    }
+
+    /// <summary>
+    /// Moves the objects of the named fields (or named children) under the object of parentField.
+    /// </summary>
+    private static void Under(Component screen, string parentField, params string[] names)
+    {
+        BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+        Transform parent = ((GameObject)screen.GetType().GetField(parentField, flags).GetValue(screen)).transform;
+        foreach (string name in names)
+        {
+            FieldInfo field = screen.GetType().GetField(name, flags);
+            object value = field != null ? field.GetValue(screen) : screen.transform.Find(name);
+            Transform child = value is GameObject ? ((GameObject)value).transform : ((Component)value).transform;
+            child.parent = parent;
+        }
     }
 
     /// <summary>

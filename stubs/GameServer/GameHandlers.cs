@@ -360,10 +360,12 @@ public partial class GameServer
         }
         account.m_conn = conn;
         conn.m_account = account;
+        // The player's data goes first: the game decides on the login reward window when the
+        // login result arrives.
+        Send(conn, PlayerData(account));
         Send(conn, new LoginResult { m_result = LoginResult.Result.kSuccess, m_state = state, m_userID = account.m_id });
 
         GameConfigure cfg = GameConfigure.Instance;
-        Send(conn, PlayerData(account));
         SynFishCfg fishCfg = new SynFishCfg();
         foreach (KeyValuePair<FishType, FishBaseInfo> fish in cfg.fishBaseInfo)
         {
