@@ -20,6 +20,9 @@ public class TestGame : IDisposable
         Engine.Reset();
         JavaSide.Reset();
         AudioController.Played.Clear();
+        IAPCenter.Instance.IsBuying = false;
+        IAPCenter.Instance.m_orderLogList.Clear();
+        ExchangeHistory.Instance.m_exchangeLogList.Clear();
         File.Delete(m_prefs);
         PlayerPrefs.FilePath = m_prefs;
         Server = new GameServer(0, 0);

@@ -40,9 +40,7 @@ public static class Scene
         UIHuodongGift gift = Add<UIHuodongGift>("UIHuodongGift", root);
         Under(gift, "gift", "giftTitleLabel", "giftButtonLabel", "m_UIButton");
         Under(gift, "share", "qqShareNum", "weixinShareNum", "pyqShareNum", "qqkjShareNum");
-        UIIap iap = Add<UIIap>("UIIap", root);
-        Template(iap, "itemStorage", "scrollView", typeof(UIIapItem), "IapItem");
-        Under(iap, "mainObj", "scrollView", "duihuanBtn");
+        Template(Add<UIIap>("UIIap", root), "itemStorage", "scrollView", typeof(UIIapItem), "IapItem");
         Template(Add<UILeadboard>("UILeadboard", root), "itemStorage", "scrollView", typeof(LeadboardItem), "LeadboardItem");
 
         GameObject fade = new GameObject("FadeSprite");

@@ -396,8 +396,8 @@ public partial class GameServer
         data.m_player = new NetPlayerData
         {
             guid = account.m_guid, m_Name = account.m_nickName, m_iLv = 1, m_iGoldCoin = account.m_gold,
-            m_iUnlockVIP = (byte)(account.m_vip > 0 ? 1 : 0), m_iCurVip = account.m_vip, m_iAwardNum = account.m_rewardNum,
-            m_iRemainSeconds = RemainingRewardTime(account), m_iHuafeiCard = account.m_vouchers, m_iLoginRewardNum = account.m_loginRewardNum,
+            m_iUnlockVIP = (byte)(account.m_vip > 0 ? 1 : 0), m_iCurVip = account.m_vip,
+            m_iRemainSeconds = account.m_vipSeconds, m_iHuafeiCard = account.m_vouchers, m_iLoginRewardNum = account.m_loginRewardNum,
             m_type = account.m_loginRewardDate == DateTime.Today ? NetPlayerData.Type.HaveGet : NetPlayerData.Type.CanGet,
             m_iPurchaseNum = account.m_purchase, m_VipExpireTime = account.m_vipSeconds, m_HeadIconIndex = account.m_icon,
             m_goldLockPsw = account.m_goldLock, m_totleKillFishScore = account.m_killScore

@@ -270,7 +270,7 @@ public partial class GameServer
             lock (s_lock)
             {
                 m_conns.Add(conn);
-                Write("connected " + conn.m_client.Client.RemoteEndPoint);
+                Write("connected");
                 ConncetedServerResult greet = new ConncetedServerResult();
                 greet.m_result = ConncetedServerResult.Result.kSuccess;
                 const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
@@ -344,25 +344,25 @@ public partial class GameServer
     {
         while (m_running)
         {
-            HttpListenerContext ctx;
             try
             {
-                ctx = m_http.GetContext();
+                HttpListenerContext ctx = m_http.GetContext();
+                string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+                string path = ctx.Request.Url.AbsolutePath;
+                Write("HTTP " + ctx.Request.HttpMethod + " " + path + " " + body);
+                bool found = path == "/VerifyPublicKey.php";
+                byte[] answer = Encoding.UTF8.GetBytes(found ? "error" : "not found");
+                ctx.Response.StatusCode = found ? 200 : 404;
+                ctx.Response.ContentLength64 = answer.Length;
+                ctx.Response.OutputStream.Write(answer, 0, answer.Length);
+                ctx.Response.Close();
+                Write("HTTP answer " + ctx.Response.StatusCode + " " + Encoding.UTF8.GetString(answer));
             }
-            catch (Exception)
+            catch (Exception e)
             {
-                return;
+                // Stopped, or the asker went away.
+                Write("HTTP stopped: " + e.Message);
             }
-            string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-            string path = ctx.Request.Url.AbsolutePath;
-            Write("HTTP " + ctx.Request.HttpMethod + " " + path + " " + body);
-            bool found = path == "/VerifyPublicKey.php";
-            byte[] answer = Encoding.UTF8.GetBytes(found ? "error" : "not found");
-            ctx.Response.StatusCode = found ? 200 : 404;
-            ctx.Response.ContentLength64 = answer.Length;
-            ctx.Response.OutputStream.Write(answer, 0, answer.Length);
-            ctx.Response.Close();
-            Write("HTTP answer " + ctx.Response.StatusCode + " " + Encoding.UTF8.GetString(answer));
         }
     }
 }

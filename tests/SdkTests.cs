@@ -1,0 +1,138 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class SdkTests
+{
+    static bool Logged(TestGame game, string text)
+    {
+        lock (game.Server.Log) { return game.Server.Log.Any(l => l.Contains(text)); }
+    }
+
+    static string[] Pays()
+    {
+        return JavaSide.Calls.Where(c => c.StartsWith("doSdkPay ")).ToArray();
+    }
+
+    [Fact]
+    public void J3_VersionCheckRefusedShowsIllegalDialogWhoseOkQuits_ChannelSentOnLogin()
+    {
+        using (TestGame game = new TestGame())
+        {
+            Assert.Equal(JavaSide.Channel, FishGameApp.TgCode);
+            Assert.Equal(JavaSide.SignInfo + FishGameApp.Channel, UnityAndroidCommon.PublicKey);
+            Assert.True(game.Until(() => UIPopupDialog.Instance.gameObject.activeSelf));
+            Assert.True(Logged(game, "HTTP POST /VerifyPublicKey.php"));
+            Assert.Equal(UICommon.GetString("UI_Warning_Illegal"), TestGame.Text("UIPopupDialog/textLabel"));
+            Assert.False(Application.QuitRequested);
+            game.Click("UIPopupDialog", "OnClickOK");
+            Assert.True(Application.QuitRequested);
+            NetLogicFunc.RequestQuickLogin();
+            Assert.True(game.UntilServer("<- RequestQuickLogin"));
+            Assert.True(Logged(game, "m_channel=" + JavaSide.Channel + " "));
+            Assert.True(Logged(game, "m_key=" + (uint)UnityAndroidCommon.PublicKey.GetHashCode()));
+        }
+    }
+
+    [Fact]
+    public void J8_Login360LogsInWithSdkAccount_FailedLoginInRoomLeavesLogsOutAndQuitsSdk()
+    {
+        using (TestGame game = new TestGame())
+        {
+            DataLogin login = FishGameApp.Instance.DataLogin;
+            Qihu360SdkMgr.Instance.doLogin360();
+            Assert.True(game.Until(() => login.IsLogin));
+            Assert.Equal("tester360", login.UserName);
+            Assert.Equal("360001", login.Account);
+            Assert.True(Logged(game, "m_deviceName=tester360 m_channel=360 m_version=10 m_account=360001"));
+            Assert.False(UILoadingWidget.Instance.gameObject.activeSelf);
+
+            NetLogicFunc.RequestEnterRoom(0, 0);
+            Assert.True(game.Until(() => UIStateManage.Instance.CurState == UI_STATE.GamingWindow));
+            JavaSide.LoginFails = true;
+            Qihu360SdkMgr.Instance.doLogin360();
+            Assert.True(game.Until(() => !login.IsLogin));
+            Assert.True(Logged(game, "<- RequestLogOut"));
+            Assert.Equal(-1, (int)FishGameApp.Instance.GameState.CurRoomIndex);
+            Assert.Empty(TestGame.Data.RoomMemberInfo);
+            Assert.Null(GameObject.Find("GameScene"));
+            Assert.Equal(GameStateMgr.State.kUI, FishGameApp.Instance.GameState.SecneState);
+            Assert.Equal(UI_STATE.ThirdSDKLoginWindow, UIStateManage.Instance.CurState);
+            Assert.Contains("doSdkQuit", JavaSide.Calls);
+        }
+    }
+
+    [Fact]
+    public void J22_ShopBuyUnpaidLogsNoOrder_PaidByTestVerifiesAddsGoldAndSavesOrder()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Register();
+            UIStateManage.SetState(UI_STATE.IAP);
+            game.Frames(1);
+            IAPCenter iap = IAPCenter.Instance;
+            int orders = iap.m_orderLogList.Count;
+            game.Click("IapItem1", "OnClickBuyIapBtn");
+            game.Click("IapItem2", "OnClickBuyIapBtn");   // ignored while buying
+            Assert.True(iap.IsBuying);
+            Assert.True(UILoadingWidget.Instance.gameObject.activeSelf);
+            Assert.True(game.Until(() => !iap.IsBuying));
+            Assert.False(UILoadingWidget.Instance.gameObject.activeSelf);
+            Assert.Single(Pays());
+            Assert.StartsWith("doSdkPay 600 ", Pays()[0]);
+            Assert.Contains("&&tester01&&", Pays()[0]);
+            Assert.Contains("&&1002&&", Pays()[0]);
+            Assert.Equal(orders, iap.m_orderLogList.Count);
+            Assert.False(PlayerPrefs.HasKey("OrderLog"));
+            Assert.False(Logged(game, "<- RequestPurchaseVerification"));
+
+            ulong gold = TestGame.Data.GetPlayerGoldCoin();
+            JavaSide.SetPaid(true);
+            game.Server.SetPurchasePaid(60000);
+            game.Click("IapItem1", "OnClickBuyIapBtn");
+            Assert.True(game.UntilServer("m_result=Success m_goldCoin=60000"));
+            Assert.True(game.Until(() => !iap.IsBuying));
+            Assert.Equal(gold + 60000, TestGame.Data.GetPlayerGoldCoin());
+            Assert.Equal(orders + 1, iap.m_orderLogList.Count);
+            IAPCenter.OrderLogInfo order = iap.m_orderLogList.Last();
+            Assert.Equal(6f, order.rmb);
+            Assert.Equal(UICommon.GetString("UI_orderStatusSuccess"), order.state);
+            Assert.Contains(order.id, PlayerPrefs.GetString("OrderLog"));
+        }
+    }
+
+    [Fact]
+    public void J21_GiftBuyAsksServerForGiftInfoThenPaysThroughSdk()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Register();
+            UIStateManage.SetState(UI_STATE.Huodong);
+            game.Frames(1);
+            game.Click("UIHuodong", "OnClick1YuanGift");
+            game.Click("UIHuodongGift/gift/m_UIButton", "OnClick");
+            Assert.Equal(UI_STATE.HuodongWindow, UIStateManage.Instance.CurState);
+            Assert.True(game.UntilServer("kGiftBuyInfo"));
+            Assert.True(Logged(game, "<- SendHuodongCode code=BuyIapGift&IndexId=gift1"));
+            Assert.True(game.Until(() => Pays().Length == 1));
+            Assert.StartsWith("doSdkPay 100 ", Pays()[0]);
+            Assert.Contains("&&2002&&", Pays()[0]);
+            Assert.True(game.Until(() => !IAPCenter.Instance.IsBuying));
+        }
+    }
+
+    [Fact]
+    public void J26_QuitRealNameAndAntiAddictionReachSdk()
+    {
+        using (TestGame game = new TestGame())
+        {
+            Qihu360SdkMgr sdk = Qihu360SdkMgr.Instance;
+            sdk.doSdkQuit360();
+            sdk.doSdkRealNameRegister360();
+            sdk.doSdkAntiAddictionQuery360();
+            game.Frames(1);
+            Assert.Equal(new[] { "doSdkQuit", "doSdkRealNameRegister realNameRegisterMethod360", "doSdkAntiAddictionQuery antiAddictionQuery360" },
+                JavaSide.Calls.Where(c => c.StartsWith("doSdk")));
+        }
+    }
+}
