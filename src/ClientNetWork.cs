@@ -74,7 +74,10 @@ namespace NetBox
             }
             catch (Exception e)
             {
-                SDebug.LogWarning("Receive stopped: " + e.Message);
+                if (stream == m_stream)
+                {
+                    SDebug.LogWarning("Receive stopped: " + e.Message);
+                }
             }
         }
 

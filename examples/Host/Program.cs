@@ -17,7 +17,7 @@ using UnityEngine;
 
 public static class Program
 {
-    private const BindingFlags ANY = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+    private const BindingFlags PUBLIC = BindingFlags.Public | BindingFlags.Static | BindingFlags.Instance;
 
     public static int Main(string[] args)
     {
@@ -129,14 +129,14 @@ public static class Program
             object target = Resolve(path.Substring(0, dot));
             Type type = target as Type ?? target.GetType();
             string name = path.Substring(dot + 1);
-            FieldInfo field = type.GetField(name, ANY);
+            FieldInfo field = type.GetField(name, PUBLIC);
             if (field != null)
             {
                 field.SetValue(target is Type ? null : target, Parse(line.Substring(at + 3).Trim(), field.FieldType));
             }
             else
             {
-                PropertyInfo property = type.GetProperty(name, ANY);
+                PropertyInfo property = type.GetProperty(name, PUBLIC);
                 property.SetValue(target is Type ? null : target, Parse(line.Substring(at + 3).Trim(), property.PropertyType));
             }
         }
@@ -146,12 +146,18 @@ public static class Program
             object target = Resolve(words[0].Substring(0, dot));
             Type type = target as Type ?? target.GetType();
             string name = words[0].Substring(dot + 1);
+            if (name == "SetPaid" || name == "SetPurchasePaid")
+            {
+                // The billing stand-ins answer unpaid: only a test's own call may set them paid.
+                Console.WriteLine("Only a test may set a purchase paid.");
+                return;
+            }
             string[] parts = rest.Length == 0 ? new string[0] : rest.Split(' ');
-            MethodInfo method = type.GetMethods(ANY).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parts.Length)
-                ?? type.GetMethods(ANY).FirstOrDefault(m => m.Name == name);
+            MethodInfo method = type.GetMethods(PUBLIC).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parts.Length)
+                ?? type.GetMethods(PUBLIC).FirstOrDefault(m => m.Name == name);
             if (method == null)
             {
-                Console.WriteLine("= " + Resolve(words[0]));
+                Console.WriteLine("= " + Describe(Resolve(words[0])));
                 return;
             }
             ParameterInfo[] parameters = method.GetParameters();
@@ -190,6 +196,22 @@ public static class Program
     }
 
     /// <summary>
+    /// A value as text; a list item by item, and an object of the game's with its public fields.
+    /// </summary>
+    private static string Describe(object value)
+    {
+        if (value is System.Collections.IEnumerable && !(value is string))
+        {
+            return "[" + string.Join(", ", ((System.Collections.IEnumerable)value).Cast<object>().Select(Describe)) + "]";
+        }
+        if (value == null || value.GetType().Assembly != typeof(FishGameApp).Assembly || value.GetType().IsEnum)
+        {
+            return value == null ? "null" : value.ToString();
+        }
+        return "{" + string.Join(" ", value.GetType().GetFields().Select(f => f.Name + "=" + Describe(f.GetValue(value)))) + "}";
+    }
+
+    /// <summary>
     /// A type name followed by static or instance members, e.g. FishGameApp.Instance.DataLogin.
     /// </summary>
     private static object Resolve(string path)
@@ -215,8 +237,8 @@ public static class Program
         {
             Type type = target as Type ?? target.GetType();
             object instance = target is Type ? null : target;
-            FieldInfo field = type.GetField(names[i], ANY);
-            target = field != null ? field.GetValue(instance) : type.GetProperty(names[i], ANY).GetValue(instance);
+            FieldInfo field = type.GetField(names[i], PUBLIC);
+            target = field != null ? field.GetValue(instance) : type.GetProperty(names[i], PUBLIC).GetValue(instance);
         }
         return target;
     }
@@ -239,7 +261,7 @@ public static class Program
             object value = Activator.CreateInstance(type);
             foreach (string pair in text.Split(' ', StringSplitOptions.RemoveEmptyEntries))
             {
-                FieldInfo field = type.GetField(pair.Split('=')[0], ANY);
+                FieldInfo field = type.GetField(pair.Split('=')[0], PUBLIC);
                 field.SetValue(value, Parse(pair.Substring(pair.IndexOf('=') + 1), field.FieldType));
             }
             return value;
