@@ -19,7 +19,6 @@ public class TestGame : IDisposable
     {
         Engine.Reset();
         JavaSide.Reset();
-        AudioController.Played.Clear();
         IAPCenter.Instance.IsBuying = false;
         IAPCenter.Instance.m_orderLogList.Clear();
         ExchangeHistory.Instance.m_exchangeLogList.Clear();

@@ -24,11 +24,6 @@ namespace UnityEngine
             JavaSide.Call(ClassName(), methodName, args);
         }
 
-        public T Call<T>(string methodName, params object[] args)
-        {
-            return As<T>(JavaSide.Call(ClassName(), methodName, args));
-        }
-
         public void CallStatic(string methodName, params object[] args)
         {
             JavaSide.Call(ClassName(), methodName, args);

@@ -5,7 +5,6 @@ using UnityEngine;
 public class AudioController : MonoBehaviour
 {
     public static List<string> Played = new List<string>();   // stub only: "Play X", "Stop X", "Music X"
-    public static string CurrentMusic;                         // stub only
 
     public static void Play(string audioID)
     {
@@ -15,15 +14,10 @@ public class AudioController : MonoBehaviour
     public static void Stop(string audioID)
     {
         Played.Add("Stop " + audioID);
-        if (CurrentMusic == audioID)
-        {
-            CurrentMusic = null;
-        }
     }
 
     public static void PlayMusic(string audioID)
     {
         Played.Add("Music " + audioID);
-        CurrentMusic = audioID;
     }
 }

@@ -50,7 +50,6 @@ namespace UnityEngine
         {
             m_frame++;
             Time.deltaTime = deltaTime;
-            Time.time += deltaTime;
             KeyValuePair<string, AsyncOperation>[] loads = m_loads.ToArray();
             Action[] posted;
             lock (m_posted)
@@ -129,7 +128,6 @@ namespace UnityEngine
             m_buildingScene = null;
             m_frame = 0;
             Time.deltaTime = 0;
-            Time.time = 0;
             Application.QuitRequested = false;
             Application.LastOpenedURL = null;
             Resources.m_loaded.Clear();

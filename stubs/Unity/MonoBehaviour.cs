@@ -32,11 +32,6 @@ namespace UnityEngine
             c.Advance();
             return c;
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this);
-        }
     }
 
     public sealed class Coroutine

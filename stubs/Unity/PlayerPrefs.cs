@@ -51,12 +51,6 @@ namespace UnityEngine
             Data.strings[key] = value;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            int value;
-            return Data.ints.TryGetValue(key, out value) ? value : defaultValue;
-        }
-
         public static void SetInt(string key, int value)
         {
             Data.strings.Remove(key);
@@ -66,11 +60,6 @@ namespace UnityEngine
         public static bool HasKey(string key)
         {
             return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
-        public static void DeleteAll()
-        {
-            m_store = new Store();
         }
 
         public static void Save()
