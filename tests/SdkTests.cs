@@ -24,6 +24,9 @@ public class SdkTests
             Assert.True(game.Until(() => UIPopupDialog.Instance.gameObject.activeSelf));
             Assert.True(Logged(game, "HTTP POST /VerifyPublicKey.php"));
             Assert.Equal(UICommon.GetString("UI_Warning_Illegal"), TestGame.Text("UIPopupDialog/textLabel"));
+            Assert.False(NetLogicFunc.CheckAccountFormat("ab", "secret01"));
+            game.Click("UIPopupDialog", "OnClickOK");
+            Assert.Equal(UICommon.GetString("UI_Warning_Illegal"), TestGame.Text("UIPopupDialog/textLabel"));
             Assert.False(Application.QuitRequested);
             game.Click("UIPopupDialog", "OnClickOK");
             Assert.True(Application.QuitRequested);

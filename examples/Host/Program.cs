@@ -1,5 +1,5 @@
-// The host: does the engine's part for the game. It starts the stand-in servers of stubs/GameServer
-// (unless --no-server), builds the scene, runs frames, and carries out typed lines:
+// The host: does the engine's part for the game. It starts the stand-in servers of stubs/GameServer,
+// builds the scene, runs frames, and carries out typed lines:
 //   <object> <method> [arg]        a click or an SDK callback, by SendMessage
 //   <Type>.<Method> [args]         a call, e.g. NetLogicFunc.RequestAccountLogin (a field or property
 //                                  named so prints its value)
@@ -25,14 +25,20 @@ public static class Program
         int accountPort = 7501;
         for (int i = 0; i + 1 < args.Length; i += 2)
         {
-            if (args[i] == "--port") port = int.Parse(args[i + 1]);
-            if (args[i] == "--account-port") accountPort = int.Parse(args[i + 1]);
-            if (args[i] == "--prefs") PlayerPrefs.FilePath = args[i + 1];
+            if (args[i] == "--port")
+            {
+                port = int.Parse(args[i + 1]);
+            }
+            if (args[i] == "--account-port")
+            {
+                accountPort = int.Parse(args[i + 1]);
+            }
+            if (args[i] == "--prefs")
+            {
+                PlayerPrefs.FilePath = args[i + 1];
+            }
         }
-        if (!args.Contains("--no-server"))
-        {
-            new GameServer(port, accountPort).Start();
-        }
+        new GameServer(port, accountPort).Start();
         FishGameApp.GameServerPort = port;
         FishGameApp.AccountServer = "http://127.0.0.1:" + accountPort + "/";
         Scene.Build();
@@ -152,6 +158,11 @@ public static class Program
                 Console.WriteLine("Only a test may set a purchase paid.");
                 return;
             }
+            if (name == "Push" && rest.Split(' ')[0] == "PurchaseVerificationResult")
+            {
+                Console.WriteLine("Only the server's own check answers a purchase verification.");
+                return;
+            }
             string[] parts = rest.Length == 0 ? new string[0] : rest.Split(' ');
             MethodInfo method = type.GetMethods(PUBLIC).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parts.Length)
                 ?? type.GetMethods(PUBLIC).FirstOrDefault(m => m.Name == name);
@@ -189,6 +200,11 @@ public static class Program
             if (obj == null)
             {
                 Console.WriteLine("No active object " + words[0]);
+                return;
+            }
+            if (obj.GetComponent<Qihu360SdkMgr>() != null)
+            {
+                Console.WriteLine("The SDK's answers come only from its stand-in.");
                 return;
             }
             obj.SendMessage(rest.Split(' ')[0], rest.Contains(' ') ? rest.Substring(rest.IndexOf(' ') + 1) : null);
