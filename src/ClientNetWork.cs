@@ -15,6 +15,7 @@ namespace NetBox
         private static ClientNetWork m_instance;
         private TcpClient m_client;
         private NetworkStream m_stream;
+        private volatile NetworkStream m_closedStream;
         private ConcurrentQueue<byte[]> m_received = new ConcurrentQueue<byte[]>();
 
         public static ClientNetWork Instance
@@ -31,7 +32,7 @@ namespace NetBox
 
         public bool IsConnected
         {
-            get { return m_client != null && m_client.Connected; }
+            get { return m_client != null && m_client.Connected && m_closedStream != m_stream; }
         }
 
         public void Connect2Server()
@@ -79,6 +80,8 @@ namespace NetBox
                     SDebug.LogWarning("Receive stopped: " + e.Message);
                 }
             }
+            // The link is closed: the next request connects again.
+            m_closedStream = stream;
         }
 
         private static bool Read(NetworkStream stream, byte[] buffer, int offset, int count)
@@ -121,9 +124,10 @@ namespace NetBox
                 return;
             }
             SDebug.Log("Disconnected: " + reason);
-            m_client.Close();
+            TcpClient client = m_client;
             m_client = null;
             m_stream = null;
+            client.Close();
             m_received.Clear();
         }
 

@@ -16,6 +16,15 @@ public class DataLogin
     public LoginState LastLoginState = LoginState.kFirstLogin;
     private Dictionary<string, string> m_allAccountDic = new Dictionary<string, string>();
 
+    public DataLogin()
+    {
+        string text = PlayerPrefs.GetString("AllAccount", string.Empty);
+        if (!string.IsNullOrEmpty(text))
+        {
+            m_allAccountDic = JsonMapper.ToObject<Dictionary<string, string>>(text);
+        }
+    }
+
     public void Add2AllAccountDic(string account, string password)
     {
         m_allAccountDic[account] = password;

@@ -27,6 +27,7 @@ public class ExchangeHistory
             if (m_instance == null)
             {
                 m_instance = new ExchangeHistory();
+                m_instance.LoadExchangeData();
             }
             return m_instance;
         }

@@ -12,6 +12,24 @@ public class GameStateMgr
     /// -1 while the player is in no room.
     /// </summary>
     public ObscuredInt CurRoomIndex = -1;
-    public int CurCannonIndex;
     public State SecneState = State.kUI;
+
+    /// <summary>
+    /// The cannon of the player's own member of the room, as the server last said.
+    /// </summary>
+    public int CurCannonIndex
+    {
+        get
+        {
+            DataCenter dataCenter = FishGameApp.Instance.DataCenter;
+            foreach (NetRoomMemberInfo member in dataCenter.RoomMemberInfo)
+            {
+                if (dataCenter.IsMe(member.net_guid))
+                {
+                    return member.m_iCannonIndex;
+                }
+            }
+            return 0;
+        }
+    }
 }

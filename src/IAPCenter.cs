@@ -29,6 +29,11 @@ public class IAPCenter
             if (m_instance == null)
             {
                 m_instance = new IAPCenter();
+                string text = PlayerPrefs.GetString(SAVE_KEY, string.Empty);
+                if (!string.IsNullOrEmpty(text))
+                {
+                    m_instance.m_orderLogList = JsonMapper.ToObject<List<OrderLogInfo>>(text);
+                }
             }
             return m_instance;
         }

@@ -119,6 +119,13 @@ public class NetworkJobTests
         using (TestGame g = new TestGame())
         {
             g.Register();
+            // The server closes the link: the client counts itself disconnected, the next request connects again.
+            g.Server.Stop();
+            Assert.True(g.Until(() => !Connected));
+            g.Server = new GameServer(g.Server.Port, 0);
+            g.Server.Start();
+            g.Register();
+            Assert.True(g.UntilServer("<- RequestRegisterAccount"));
             NetLogicFunc.RequestLogout();
             g.Until(() => !Login.IsLogin);
             Assert.False(Login.IsLogin);
@@ -199,12 +206,12 @@ public class NetworkJobTests
             Assert.Equal(3, Member(0).m_iCannonIndex);
             List<RequestFireResult> fires = new List<RequestFireResult>();
             NetGameDelegate.OnRequestUserFireResult = fires.Add;
-            FishGameApp.Instance.GameState.CurCannonIndex = 3;
             for (int i = 0; i < 501; i++)
             {
                 NetLogicFunc.RequestFire();
             }
             g.Until(() => fires.Count == 501);
+            Assert.True(g.UntilServer("<- ReuqestFire m_iCannonIndex=3"));
             NetGameDelegate.OnRequestUserFireResult = null;
             Assert.Equal(RequestFireResult.Result.kSuccess, fires[0].m_result);
             Assert.Equal(4990UL, fires[0].m_iHaveGoldCoin);
@@ -285,6 +292,7 @@ public class NetworkJobTests
             Assert.Equal(1000U, mail.value);
             NetLogicFunc.RequestOpenEmail(new CS_Protocol.RequestOpenEmail { m_EmailID = mail.EmailID, m_Type = CS_Protocol.RequestOpenEmail.Type.GetAttachments });
             Sees(g, R, "You got 1000 gold!");
+            Assert.True(g.Until(() => Data.GetPlayerGoldCoin() == 6000));
         }
     }
 

@@ -54,19 +54,22 @@ public class ScreenTests
             Assert.Equal("Exchange sent! Please wait for it to arrive.", TestGame.Text("UIRewardDialog/textLabel"));
             File.Copy(PlayerPrefs.FilePath, keep, true);
         }
-        using (TestGame game = new TestGame())
+        using (TestGame game = new TestGame(keep))
         {
-            PlayerPrefs.FilePath = keep;
+            game.Register();
+            Vouchers(game, 5);
             UIStateManage.SetState(UI_STATE.Huafei);
+            game.Click("HuafeiItem3", "OnClickGetHuafei");
+            Assert.True(game.Until(() => TestGame.Data.HuafeiCard == 0));
             game.Click("UIHuafei", "OnClickExchangeLogBtn");
             Assert.Equal("", L("UIHuafei/exchangeLogObj", "chgEmptyLabel"));
             Assert.Equal("Item: 500 gold", L("ExchgItem0", "numLabel"));
             Assert.Equal("Item: 10 phone credit", L("ExchgItem1", "numLabel"));
             Assert.Equal("Phone: 13800138000", L("ExchgItem1", "phoneNumLabel"));
             Assert.Equal("Date: " + DateTime.Now.ToString("yyyy-MM-dd"), L("ExchgItem1", "timeLabel"));
-            Assert.Null(O("ExchgItem2"));
+            Assert.Equal("Item: 500 gold", L("ExchgItem2", "numLabel"));
+            Assert.Null(O("ExchgItem3"));
         }
-        File.Delete(keep);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -13,16 +14,24 @@ using UnityEngine;
 public class TestGame : IDisposable
 {
     public GameServer Server;
-    private string m_prefs = Path.GetTempFileName();
+    private string m_prefs;
 
-    public TestGame()
+    /// <summary>
+    /// A new run, as a new process would be: with the PlayerPrefs file of an earlier run, if given.
+    /// </summary>
+    public TestGame(string prefs = null)
     {
         Engine.Reset();
         JavaSide.Reset();
-        IAPCenter.Instance.IsBuying = false;
-        IAPCenter.Instance.m_orderLogList.Clear();
-        ExchangeHistory.Instance.m_exchangeLogList.Clear();
-        File.Delete(m_prefs);
+        foreach (Type type in new Type[] { typeof(IAPCenter), typeof(ExchangeHistory) })
+        {
+            type.GetField("m_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+        m_prefs = prefs ?? Path.GetTempFileName();
+        if (prefs == null)
+        {
+            File.Delete(m_prefs);
+        }
         PlayerPrefs.FilePath = m_prefs;
         Server = new GameServer(0, 0);
         Server.Start();

@@ -268,6 +268,10 @@ public partial class GameServer
                     mail.mailState = EmailState.Read;
                 }
                 Send(conn, open);
+                if (open.value > 0)
+                {
+                    SendGold(conn);
+                }
                 break;
             case RequestChgUserData msg:
                 if (msg.m_Type == RequestChgUserData.Type.ChgPsw)
