@@ -62,13 +62,4 @@ public class FishGameApp : MonoBehaviour
     {
         ClientNetWork.Instance.Update();
     }
-
-    /// <summary>
-    /// Tween paths come with the scene that holds them, so their lists are made again when a scene
-    /// has loaded.
-    /// </summary>
-    private void OnLevelWasLoaded(int level)
-    {
-        iTweenPathMgr.Instance.Initialize();
-    }
 }

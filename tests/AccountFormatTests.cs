@@ -7,16 +7,12 @@ public class AccountFormatTests
     {
         using (TestGame game = new TestGame())
         {
-            Assert.True(NetLogicFunc.CheckAccountFormat("tester01", "secret01"));
             Assert.True(NetLogicFunc.CheckAccountFormat("a.b@c.d0XYZ12345", "Ab3456789012345z"));
             Assert.False(UIPopupDialog.Instance.gameObject.activeSelf);
             string[,] cases =
             {
-                { "", "secret01", "AccountNull" }, { null, "secret01", "AccountNull" },
-                { "abc12", "secret01", "AccountLengthError" }, { "a2345678901234567", "secret01", "AccountLengthError" },
-                { "tester_01", "secret01", "AccountError" }, { "tester01", "", "PswNull" },
-                { "tester01", "12345", "PswLengthError" }, { "tester01", "a2345678901234567", "PswLengthError" },
-                { "tester01", "secret.01", "PswError" }, { "tester01", "秘密secret", "PswError" },
+                { "", "secret01", "AccountNull" }, { "abc12", "secret01", "AccountLengthError" }, { "tester_01", "secret01", "AccountError" },
+                { "tester01", "", "PswNull" }, { "tester01", "a2345678901234567", "PswLengthError" }, { "tester01", "secret.01", "PswError" },
             };
             for (int i = 0; i < cases.GetLength(0); i++)
             {

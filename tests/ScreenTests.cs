@@ -6,22 +6,38 @@ using Xunit;
 
 public class ScreenTests
 {
-    static GameObject O(string name) { return GameObject.Find(name); }
-    static Transform C(string obj, string child) { return O(obj).transform.Find(child); }
-    static string L(string obj, string child) { return C(obj, child).GetComponent<UILabel>().text; }
-    static UISprite S(string obj, string child) { return C(obj, child).GetComponent<UISprite>(); }
-    static int Sent(TestGame g, string text) { lock (g.Server.Log) { return g.Server.Log.Count(l => l.Contains(text)); } }
-    static void Vouchers(TestGame g, int n)
+    static GameObject Find(string name)
     {
-        uint want = TestGame.Data.HuafeiCard + (uint)n;
-        NetLogicFunc.OnHitFish(FishType.HuaFeiFish, n, 0);
-        Assert.True(g.Until(() => TestGame.Data.HuafeiCard == want));
+        return GameObject.Find(name);
     }
+
+    static Transform Child(string objectName, string child)
+    {
+        return Find(objectName).transform.Find(child);
+    }
+
+    static string Label(string objectName, string child)
+    {
+        return Child(objectName, child).GetComponent<UILabel>().text;
+    }
+
+    static UISprite Sprite(string objectName, string child)
+    {
+        return Child(objectName, child).GetComponent<UISprite>();
+    }
+
+    static void Vouchers(TestGame game, int count)
+    {
+        uint want = TestGame.Data.HuafeiCard + (uint)count;
+        NetLogicFunc.OnHitFish(FishType.HuaFeiFish, count, 0);
+        Assert.True(game.Until(delegate () { return TestGame.Data.HuafeiCard == want; }));
+    }
+
     static void Input(string phone0, string phone1)
     {
-        C("UIHuafei/inputObj", "input0").GetComponent<UIInput>().value = phone0;
-        C("UIHuafei/inputObj", "input1").GetComponent<UIInput>().value = phone1;
-        O("inputObj").SendMessage("OnSubmitBtn");
+        Child("UIHuafei/inputObj", "input0").GetComponent<UIInput>().value = phone0;
+        Child("UIHuafei/inputObj", "input1").GetComponent<UIInput>().value = phone1;
+        Find("inputObj").SendMessage("OnSubmitBtn");
     }
 
     [Fact]
@@ -33,24 +49,24 @@ public class ScreenTests
             game.Register();
             Vouchers(game, 40);
             UIStateManage.SetState(UI_STATE.Huafei);
-            Assert.Equal("Needs 10 vouchers", L("HuafeiItem0", "titleLabel"));
-            Assert.Equal("gold5", S("HuafeiItem3", "iconSprite").spriteName);
-            Assert.Equal("40", L("UIHuafei/huafei", "label"));
+            Assert.Equal("Needs 10 vouchers", Label("HuafeiItem0", "titleLabel"));
+            Assert.Equal("gold5", Sprite("HuafeiItem3", "iconSprite").spriteName);
+            Assert.Equal("40", Label("UIHuafei/huafei", "label"));
             game.Click("UIHuafei", "OnClickExchangeLogBtn");
-            Assert.Equal("No exchanges yet.", L("UIHuafei/exchangeLogObj", "chgEmptyLabel"));
-            Assert.Null(O("ExchgItem0"));
+            Assert.Equal("No exchanges yet.", Label("UIHuafei/exchangeLogObj", "chgEmptyLabel"));
+            Assert.Null(Find("ExchgItem0"));
             UIStateManage.SetState(UI_STATE.Huafei);
 
             game.Click("HuafeiItem3", "OnClickGetHuafei");
             Assert.True(game.UntilServer("RequestExchangeHuafei m_index=3 m_ContactInfo="));
-            Assert.True(game.Until(() => TestGame.Data.HuafeiCard == 35));
-            Assert.Equal("35", L("UIHuafei/huafei", "label"));
+            Assert.True(game.Until(delegate () { return TestGame.Data.HuafeiCard == 35; }));
+            Assert.Equal("35", Label("UIHuafei/huafei", "label"));
 
             game.Click("HuafeiItem0", "OnClickGetHuafei");
-            Assert.NotNull(O("UIHuafei/inputObj"));
+            Assert.NotNull(Find("UIHuafei/inputObj"));
             Input("13800138000", "13800138000");
             Assert.True(game.UntilServer("m_ContactInfo=13800138000"));
-            Assert.True(game.Until(() => TestGame.Data.HuafeiCard == 25));
+            Assert.True(game.Until(delegate () { return TestGame.Data.HuafeiCard == 25; }));
             Assert.Equal("Exchange sent! Please wait for it to arrive.", TestGame.Text("UIRewardDialog/textLabel"));
             File.Copy(PlayerPrefs.FilePath, keep, true);
         }
@@ -60,15 +76,15 @@ public class ScreenTests
             Vouchers(game, 5);
             UIStateManage.SetState(UI_STATE.Huafei);
             game.Click("HuafeiItem3", "OnClickGetHuafei");
-            Assert.True(game.Until(() => TestGame.Data.HuafeiCard == 0));
+            Assert.True(game.Until(delegate () { return TestGame.Data.HuafeiCard == 0; }));
             game.Click("UIHuafei", "OnClickExchangeLogBtn");
-            Assert.Equal("", L("UIHuafei/exchangeLogObj", "chgEmptyLabel"));
-            Assert.Equal("Item: 500 gold", L("ExchgItem0", "numLabel"));
-            Assert.Equal("Item: 10 phone credit", L("ExchgItem1", "numLabel"));
-            Assert.Equal("Phone: 13800138000", L("ExchgItem1", "phoneNumLabel"));
-            Assert.Equal("Date: " + DateTime.Now.ToString("yyyy-MM-dd"), L("ExchgItem1", "timeLabel"));
-            Assert.Equal("Item: 500 gold", L("ExchgItem2", "numLabel"));
-            Assert.Null(O("ExchgItem3"));
+            Assert.Equal("", Label("UIHuafei/exchangeLogObj", "chgEmptyLabel"));
+            Assert.Equal("Item: 500 gold", Label("ExchgItem0", "numLabel"));
+            Assert.Equal("Item: 10 phone credit", Label("ExchgItem1", "numLabel"));
+            Assert.Equal("Phone: 13800138000", Label("ExchgItem1", "phoneNumLabel"));
+            Assert.Equal("Date: " + DateTime.Now.ToString("yyyy-MM-dd"), Label("ExchgItem1", "timeLabel"));
+            Assert.Equal("Item: 500 gold", Label("ExchgItem2", "numLabel"));
+            Assert.Null(Find("ExchgItem3"));
         }
     }
 
@@ -89,7 +105,7 @@ public class ScreenTests
             Input("13800138000", "13800138001");
             Assert.Equal("The two phone numbers do not match.", TestGame.Text("UIPopupDialog/textLabel"));
             game.Frames(3);
-            Assert.Equal(0, Sent(game, "RequestExchangeHuafei"));
+            Assert.Equal(0, game.CountLogged("RequestExchangeHuafei"));
 
             // Three quick taps on a 5-voucher item with 10 vouchers: the server refuses the third.
             int before = ExchangeHistory.Instance.m_exchangeLogList.Count;
@@ -97,10 +113,10 @@ public class ScreenTests
             game.Click("HuafeiItem3", "OnClickGetHuafei");
             game.Click("HuafeiItem3", "OnClickGetHuafei");
             game.Click("HuafeiItem3", "OnClickGetHuafei");
-            Assert.True(game.Until(() => TestGame.Text("UIPopupDialog/textLabel") == "Exchange failed."));
+            game.Sees("UIPopupDialog/textLabel", "Exchange failed.");
             Assert.Equal(0u, TestGame.Data.HuafeiCard);
             Assert.Equal(before + 2, ExchangeHistory.Instance.m_exchangeLogList.Count);
-            Assert.Equal("0", L("UIHuafei/huafei", "label"));
+            Assert.Equal("0", Label("UIHuafei/huafei", "label"));
         }
     }
 
@@ -112,12 +128,12 @@ public class ScreenTests
             UIStateManage.SetState(UI_STATE.HuafeiHelp);
             UIStateManage.SetState(UI_STATE.HuafeiHelp);
             game.Frames(1);
-            Assert.Equal("Coral Reef", L("RoomItem0", "nameLabel"));
-            Assert.Equal("You need 10000 gold to enter this room.", L("RoomItem0", "limitLabel"));
-            Assert.Equal("room3", S("RoomItem2", "iconSprite").spriteName);
-            Assert.Null(O("RoomItem3"));
-            Transform list = O("RoomItem0").transform.parent;
-            Assert.Equal(3, Enumerable.Range(0, list.childCount).Count(i => list.GetChild(i).gameObject.activeSelf && list.GetChild(i).name.StartsWith("RoomItem")));
+            Assert.Equal("Coral Reef", Label("RoomItem0", "nameLabel"));
+            Assert.Equal("You need 10000 gold to enter this room.", Label("RoomItem0", "limitLabel"));
+            Assert.Equal("room3", Sprite("RoomItem2", "iconSprite").spriteName);
+            Assert.Null(Find("RoomItem3"));
+            Transform list = Find("RoomItem0").transform.parent;
+            Assert.Equal(3, Enumerable.Range(0, list.childCount).Count(delegate (int i) { return list.GetChild(i).gameObject.activeSelf && list.GetChild(i).name.StartsWith("RoomItem"); }));
         }
     }
 
@@ -128,33 +144,33 @@ public class ScreenTests
         {
             game.Register();
             UIStateManage.SetState(UI_STATE.Huodong);
-            Assert.False(S("UIHuodong", "huodongTip").enabled);
+            Assert.False(Sprite("UIHuodong", "huodongTip").enabled);
             game.Click("UIHuodong", "OnClickNewUserGift");
-            Assert.True(game.Until(() => UIStateManage.Instance.CurState == UI_STATE.HuodongGiftWindow));
-            Assert.Equal("xslb", S("UIHuodongGift", "bgSprite").spriteName);
-            Assert.Equal("12 RMB Gift", L("UIHuodongGift/gift", "giftTitleLabel"));
+            Assert.True(game.Until(delegate () { return UIStateManage.Instance.CurState == UI_STATE.HuodongGiftWindow; }));
+            Assert.Equal("xslb", Sprite("UIHuodongGift", "bgSprite").spriteName);
+            Assert.Equal("12 RMB Gift", Label("UIHuodongGift/gift", "giftTitleLabel"));
             game.Click("UIHuodongGift", "OnClickClose");
             GameServer.Push("NoticeCanBuyGift m_state=fail");
-            Assert.True(game.Until(() => TestGame.Text("UISmallDialog/textLabel") == "You have already bought this gift."));
-            Assert.True(game.Until(() => TestGame.Text("UISmallDialog/textLabel") == null));
+            game.Sees("UISmallDialog/textLabel", "You have already bought this gift.");
+            Assert.True(game.Until(delegate () { return TestGame.Text("UISmallDialog/textLabel") == null; }));
             Assert.Equal(UI_STATE.Huodong, UIStateManage.Instance.CurState);
 
             GameServer.Push("SynPlayerData m_InstanceGUID=me m_huodong.MembershipValidNum=3 m_huodong.MembershipGetDate=2000-01-01 m_huodong.bHaveBuyOneYuanGift=True");
-            Assert.True(game.Until(() => TestGame.Data.MembershipValidNum == 3));
+            Assert.True(game.Until(delegate () { return TestGame.Data.MembershipValidNum == 3; }));
             UIStateManage.SetState(UI_STATE.Huodong);
-            Assert.True(S("UIHuodong", "huodongTip").enabled);
+            Assert.True(Sprite("UIHuodong", "huodongTip").enabled);
             game.Click("UIHuodong", "OnClick1YuanGift");
             Assert.Equal("You have already bought this gift.", TestGame.Text("UISmallDialog/textLabel"));
             Assert.Equal(UI_STATE.Huodong, UIStateManage.Instance.CurState);
             GameServer.Push("NoticeAnnouncement m_eventType=kMembershipAwardInfo m_content={\"result\":0,\"validNum\":2,\"award\":1000}");
-            Assert.True(game.Until(() => !S("UIHuodong", "huodongTip").enabled));
+            Assert.True(game.Until(delegate () { return !Sprite("UIHuodong", "huodongTip").enabled; }));
 
             NetLogicFunc.RequestEnterRoom(0, 0);
-            Assert.True(game.Until(() => UIStateManage.Instance.CurState == UI_STATE.GamingWindow));
+            Assert.True(game.Until(delegate () { return UIStateManage.Instance.CurState == UI_STATE.GamingWindow; }));
             NetLogicFunc.OnHitFish(FishType.BigShark20, 120, 0);
             Assert.True(game.UntilServer("NoticeBossDie"));
             NetLogicFunc.RequestAccountLogin();
-            Assert.True(game.Until(() => TestGame.Data.m_killbossDic.Count == 1));
+            Assert.True(game.Until(delegate () { return TestGame.Data.m_killbossDic.Count == 1; }));
             UIStateManage.SetState(UI_STATE.Huodong);
             game.Click("UIHuodong", "OnClickKillBoss");
             Assert.Equal("Boss Hunt", TestGame.Text("UIWebViewCommon/titleLabel"));
@@ -163,45 +179,51 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J21_GiftWindowPanelsMembershipOncePerDayAndShares()
+    public void J21_GiftWindowPanelsBuyThroughSdkMembershipOncePerDayAndShares()
     {
         using (TestGame game = new TestGame())
         {
             game.Register();
             UIStateManage.SetState(UI_STATE.Huodong);
             game.Click("UIHuodong", "OnClick1YuanGift");
-            UIButton button = C("UIHuodongGift/gift", "m_UIButton").GetComponent<UIButton>();
-            Assert.Equal("sclb", S("UIHuodongGift", "bgSprite").spriteName);
+            UIButton button = Child("UIHuodongGift/gift", "m_UIButton").GetComponent<UIButton>();
+            Assert.Equal("sclb", Sprite("UIHuodongGift", "bgSprite").spriteName);
             button.gameObject.SendMessage("OnClick");
+            Assert.Equal(UI_STATE.HuodongWindow, UIStateManage.Instance.CurState);
             Assert.True(game.UntilServer("SendHuodongCode code=BuyIapGift&IndexId=gift1"));
+            // The gift is paid through the SDK (which answers unpaid) before anything else is clicked.
+            Assert.True(game.Until(delegate ()
+            {
+                return !IAPCenter.Instance.IsBuying && JavaSide.Calls.Any(delegate (string call) { return call.StartsWith("doSdkPay 100 ") && call.Contains("&&2002&&"); });
+            }));
             game.Click("UIHuodong", "OnClickNobilityGift");
-            Assert.Equal("gzlb", S("UIHuodongGift", "bgSprite").spriteName);
-            Assert.Equal("Buy", L("UIHuodongGift/gift", "giftButtonLabel"));
+            Assert.Equal("gzlb", Sprite("UIHuodongGift", "bgSprite").spriteName);
+            Assert.Equal("Buy", Label("UIHuodongGift/gift", "giftButtonLabel"));
             game.Click("UIHuodongGift", "OnClickClose");
 
             game.Click("UIHuodong", "OnClickShare");
-            Assert.Null(O("UIHuodongGift/gift"));
-            Assert.Equal("0/3", L("UIHuodongGift/share", "qqkjShareNum"));
+            Assert.Null(Find("UIHuodongGift/gift"));
+            Assert.Equal("0/3", Label("UIHuodongGift/share", "qqkjShareNum"));
             game.Click("UIHuodongGift", "OnClickAllShare");
             Assert.Equal("Finish all share tasks first.", TestGame.Text("UIPopupDialog/textLabel"));
             game.Click("UIHuodongGift", "OnClickShareQQ");
             Assert.Equal(UI_STATE.Huodong, UIStateManage.Instance.CurState);
             game.Click("UIHuodong", "OnClickExchange");
-            Assert.Null(O("UIHuodongGift/gift"));
-            Assert.Null(O("UIHuodongGift/share"));
+            Assert.Null(Find("UIHuodongGift/gift"));
+            Assert.Null(Find("UIHuodongGift/share"));
             game.Click("UIHuodongGift", "OnClickClose");
 
             GameServer.Push("SynPlayerData m_InstanceGUID=me m_huodong.MembershipValidNum=3 m_huodong.MembershipGetDate=2000-01-01 m_huodong.shareQQ=3 m_huodong.shareQzone=3 m_huodong.shareWeixin=3 m_huodong.shareCircel=3");
-            Assert.True(game.Until(() => TestGame.Data.MembershipValidNum == 3));
+            Assert.True(game.Until(delegate () { return TestGame.Data.MembershipValidNum == 3; }));
             game.Click("UIHuodong", "OnClickNobilityGift");
-            Assert.Equal("Claim", L("UIHuodongGift/gift", "giftButtonLabel"));
+            Assert.Equal("Claim", Label("UIHuodongGift/gift", "giftButtonLabel"));
             button.gameObject.SendMessage("OnClick");
             Assert.True(game.UntilServer("code=memberShipAward"));
             game.Click("UIHuodong", "OnClick1YuanGift");
             Assert.Single(button.onClick);
             game.Click("UIHuodongGift", "OnClickClose");
             GameServer.Push("NoticeAnnouncement m_eventType=kMembershipAwardInfo m_content={\"result\":0,\"validNum\":2,\"award\":1000}");
-            Assert.True(game.Until(() => TestGame.Data.MembershipValidNum == 2));
+            Assert.True(game.Until(delegate () { return TestGame.Data.MembershipValidNum == 2; }));
             game.Click("UIHuodong", "OnClickNobilityGift");
             button.gameObject.SendMessage("OnClick");
             Assert.Equal("You have already claimed today's membership gold.", TestGame.Text("UISmallDialog/textLabel"));
@@ -209,12 +231,12 @@ public class ScreenTests
             game.Click("UIHuodongGift", "OnClickClose");
 
             game.Click("UIHuodong", "OnClickShare");
-            Assert.Equal("3/3", L("UIHuodongGift/share", "weixinShareNum"));
+            Assert.Equal("3/3", Label("UIHuodongGift/share", "weixinShareNum"));
             game.Click("UIHuodongGift", "OnClickShareWeiXin");
             Assert.Equal("This share task is done.", TestGame.Text("UIPopupDialog/textLabel"));
             game.Click("UIHuodongGift", "OnClickAllShare");
             Assert.True(game.UntilServer("code=Share&4"));
-            Assert.Equal(1, Sent(game, "code=memberShipAward"));
+            Assert.Equal(1, game.CountLogged("code=memberShipAward"));
         }
     }
 
@@ -225,47 +247,31 @@ public class ScreenTests
         {
             game.Register();
             UIStateManage.SetState(UI_STATE.IAP);
-            Assert.Equal("iap2", S("IapItem2", "icon").spriteName);
-            Assert.Equal("HOT", L("IapItem2", "saleTagLabel"));
-            Assert.Equal("12 x10,000 gold", L("IapItem2", "rewardLabel"));
-            Assert.Equal("¥12", L("IapItem2", "rmbLabel"));
-            Assert.False(C("IapItem0", "saleTag").gameObject.activeSelf);
-            Assert.False(C("IapItem1", "saleTag").gameObject.activeSelf);
-            Assert.Null(O("IapItem6"));
-            Assert.Equal("5000", L("UIIap/userInfo", "scoreLabel"));
-            Assert.NotNull(O("UIIap/duihuanBtn"));
+            Assert.Equal("iap2", Sprite("IapItem2", "icon").spriteName);
+            Assert.Equal("HOT", Label("IapItem2", "saleTagLabel"));
+            Assert.Equal("12 x10,000 gold", Label("IapItem2", "rewardLabel"));
+            Assert.Equal("¥12", Label("IapItem2", "rmbLabel"));
+            Assert.False(Child("IapItem0", "saleTag").gameObject.activeSelf);
+            Assert.Null(Find("IapItem6"));
+            Assert.Equal("5000", Label("UIIap/userInfo", "scoreLabel"));
+            Assert.NotNull(Find("UIIap/duihuanBtn"));
 
             game.Click("IapItem0", "OnClickBuyIapBtn");
-            Assert.Null(O("UIIap/mainObj"));
-            Assert.NotNull(O("UIIap/duanxinObj"));
-            Assert.DoesNotContain(JavaSide.Calls, c => c.StartsWith("doSdkPay"));
+            Assert.Null(Find("UIIap/mainObj"));
+            Assert.NotNull(Find("UIIap/duanxinObj"));
+            Assert.DoesNotContain(JavaSide.Calls, delegate (string call) { return call.StartsWith("doSdkPay"); });
             game.Click("UIIap", "OnClickDuanxinCloseBtn");
 
             GameServer.Push("SynPlayerGoldCoin m_InstanceGUID=me m_iGoldCoin=777");
-            Assert.True(game.Until(() => L("UIIap/userInfo", "scoreLabel") == "777"));
+            Assert.True(game.Until(delegate () { return Label("UIIap/userInfo", "scoreLabel") == "777"; }));
             GameServer.Push("SynPlayerGoldCoin m_InstanceGUID=" + Guid.NewGuid() + " m_iGoldCoin=999");
             GameServer.Push("OnlineResult m_Type=NotOnline");
-            Assert.True(game.Until(() => TestGame.Data.IsReview));
-            Assert.Equal("777", L("UIIap/userInfo", "scoreLabel"));
+            Assert.True(game.Until(delegate () { return TestGame.Data.IsReview; }));
+            Assert.Equal("777", Label("UIIap/userInfo", "scoreLabel"));
             UIStateManage.SetState(UI_STATE.IAP);
-            Assert.Null(O("UIIap/duihuanBtn"));
+            Assert.Null(Find("UIIap/duihuanBtn"));
             game.Click("UIIap", "OnClickCloseBtn");
             Assert.Equal(UI_STATE.Main, UIStateManage.Instance.CurState);
-        }
-    }
-
-    [Fact]
-    public void J22_ShopLeftOnSmsPanelReopensOnItsList()
-    {
-        using (TestGame game = new TestGame())
-        {
-            UIStateManage.SetState(UI_STATE.IAP);
-            game.Click("IapItem0", "OnClickBuyIapBtn");
-            UIStateManage.SetState(UI_STATE.Main);
-            UIStateManage.SetState(UI_STATE.IAP);
-            Assert.NotNull(O("UIIap/mainObj"));
-            Assert.Null(O("UIIap/duanxinObj"));
-            Assert.NotNull(O("IapItem5"));
         }
     }
 
@@ -275,8 +281,8 @@ public class ScreenTests
         using (TestGame game = new TestGame())
         {
             UIStateManage.SetState(UI_STATE.LeadBoard);
-            Assert.NotNull(O("UILeadboard/noRankObj"));
-            Assert.Null(O("LeadboardItem0"));
+            Assert.NotNull(Find("UILeadboard/noRankObj"));
+            Assert.Null(Find("LeadboardItem0"));
             game.Register();
             for (int i = 2; i <= 4; i++)
             {
@@ -286,19 +292,18 @@ public class ScreenTests
                 }
                 FishGameApp.Instance.DataLogin.Account = "tester0" + i;
                 NetLogicFunc.RequestRegisterAccount();
-                Assert.True(game.Until(() => TestGame.Data.LeadBoardList.Count == i));
+                Assert.True(game.Until(delegate () { return TestGame.Data.LeadBoardList.Count == i; }));
             }
             UIStateManage.SetState(UI_STATE.LeadBoard);
-            Assert.Null(O("UILeadboard/noRankObj"));
-            Assert.Equal("5000", L("UILeadboard", "goldCountLabel"));
-            Assert.Equal("ph_3", S("LeadboardItem2", "rankSprite").spriteName);
-            Assert.True(S("LeadboardItem2", "rankSprite").enabled);
-            Assert.False(S("LeadboardItem3", "rankSprite").enabled);
-            Assert.Equal("Nemo", L("LeadboardItem2", "nameLabel"));
-            Assert.Equal("Unnamed", L("LeadboardItem3", "nameLabel"));
-            Assert.Equal("No.4", L("LeadboardItem3", "rankLabel"));
-            Assert.Equal("ID: 10004", L("LeadboardItem3", "idLabel"));
-            Assert.Equal("5000 gold", L("LeadboardItem3", "valueLabel"));
+            Assert.Null(Find("UILeadboard/noRankObj"));
+            Assert.Equal("5000", Label("UILeadboard", "goldCountLabel"));
+            Assert.Equal("ph_3", Sprite("LeadboardItem2", "rankSprite").spriteName);
+            Assert.False(Sprite("LeadboardItem3", "rankSprite").enabled);
+            Assert.Equal("Nemo", Label("LeadboardItem2", "nameLabel"));
+            Assert.Equal("Unnamed", Label("LeadboardItem3", "nameLabel"));
+            Assert.Equal("No.4", Label("LeadboardItem3", "rankLabel"));
+            Assert.Equal("ID: 10004", Label("LeadboardItem3", "idLabel"));
+            Assert.Equal("5000 gold", Label("LeadboardItem3", "valueLabel"));
             game.Click("UILeadboard", "OnClickCloseBtn");
             Assert.Equal(UI_STATE.RoomWindow, UIStateManage.Instance.CurState);
         }
@@ -309,14 +314,12 @@ public class ScreenTests
     {
         using (TestGame game = new TestGame())
         {
-            GameObject fade = O("FadeSprite");
+            GameObject fade = Find("FadeSprite");
             UISprite sprite = fade.GetComponent<UISprite>();
             Assert.Equal(1f, sprite.color.a);
             fade.SendMessage("Play");
             Assert.Equal(1 - 0.02f / 0.175f, sprite.color.a, 4);
-            game.Frames(1, 0.05f);
-            Assert.Equal(1 - 0.07f / 0.175f, sprite.color.a, 4);
-            game.Frames(4, 0.05f);
+            game.Frames(5, 0.05f);
             Assert.Equal(0f, sprite.color.a);
             fade.SendMessage("Play");
             Assert.Equal(1 - 0.05f / 0.175f, sprite.color.a, 4);

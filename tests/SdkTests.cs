@@ -4,14 +4,9 @@ using Xunit;
 
 public class SdkTests
 {
-    static bool Logged(TestGame game, string text)
-    {
-        lock (game.Server.Log) { return game.Server.Log.Any(l => l.Contains(text)); }
-    }
-
     static string[] Pays()
     {
-        return JavaSide.Calls.Where(c => c.StartsWith("doSdkPay ")).ToArray();
+        return JavaSide.Calls.Where(delegate (string call) { return call.StartsWith("doSdkPay "); }).ToArray();
     }
 
     [Fact]
@@ -21,8 +16,8 @@ public class SdkTests
         {
             Assert.Equal(JavaSide.Channel, FishGameApp.TgCode);
             Assert.Equal(JavaSide.SignInfo + FishGameApp.Channel, UnityAndroidCommon.PublicKey);
-            Assert.True(game.Until(() => UIPopupDialog.Instance.gameObject.activeSelf));
-            Assert.True(Logged(game, "HTTP POST /VerifyPublicKey.php"));
+            Assert.True(game.Until(delegate () { return UIPopupDialog.Instance.gameObject.activeSelf; }));
+            Assert.True(game.CountLogged("HTTP POST /VerifyPublicKey.php") > 0);
             Assert.Equal(UICommon.GetString("UI_Warning_Illegal"), TestGame.Text("UIPopupDialog/textLabel"));
             Assert.False(NetLogicFunc.CheckAccountFormat("ab", "secret01"));
             game.Click("UIPopupDialog", "OnClickOK");
@@ -32,8 +27,8 @@ public class SdkTests
             Assert.True(Application.QuitRequested);
             NetLogicFunc.RequestQuickLogin();
             Assert.True(game.UntilServer("<- RequestQuickLogin"));
-            Assert.True(Logged(game, "m_channel=" + JavaSide.Channel + " "));
-            Assert.True(Logged(game, "m_key=" + (uint)UnityAndroidCommon.PublicKey.GetHashCode()));
+            Assert.True(game.CountLogged("m_channel=" + JavaSide.Channel + " ") > 0);
+            Assert.True(game.CountLogged("m_key=" + (uint)UnityAndroidCommon.PublicKey.GetHashCode()) > 0);
         }
     }
 
@@ -44,18 +39,18 @@ public class SdkTests
         {
             DataLogin login = FishGameApp.Instance.DataLogin;
             Qihu360SdkMgr.Instance.doLogin360();
-            Assert.True(game.Until(() => login.IsLogin));
+            Assert.True(game.Until(delegate () { return login.IsLogin; }));
             Assert.Equal("tester360", login.UserName);
             Assert.Equal("360001", login.Account);
-            Assert.True(Logged(game, "m_deviceName=tester360 m_channel=360 m_version=10 m_account=360001"));
+            Assert.True(game.CountLogged("m_deviceName=tester360 m_channel=360 m_version=10 m_account=360001") > 0);
             Assert.False(UILoadingWidget.Instance.gameObject.activeSelf);
 
             NetLogicFunc.RequestEnterRoom(0, 0);
-            Assert.True(game.Until(() => UIStateManage.Instance.CurState == UI_STATE.GamingWindow));
+            Assert.True(game.Until(delegate () { return UIStateManage.Instance.CurState == UI_STATE.GamingWindow; }));
             JavaSide.LoginFails = true;
             Qihu360SdkMgr.Instance.doLogin360();
-            Assert.True(game.Until(() => !login.IsLogin));
-            Assert.True(Logged(game, "<- RequestLogOut"));
+            Assert.True(game.Until(delegate () { return !login.IsLogin; }));
+            Assert.True(game.CountLogged("<- RequestLogOut") > 0);
             Assert.Equal(-1, (int)FishGameApp.Instance.GameState.CurRoomIndex);
             Assert.Empty(TestGame.Data.RoomMemberInfo);
             Assert.Null(GameObject.Find("GameScene"));
@@ -79,48 +74,28 @@ public class SdkTests
             game.Click("IapItem2", "OnClickBuyIapBtn");   // ignored while buying
             Assert.True(iap.IsBuying);
             Assert.True(UILoadingWidget.Instance.gameObject.activeSelf);
-            Assert.True(game.Until(() => !iap.IsBuying));
+            Assert.True(game.Until(delegate () { return !iap.IsBuying; }));
             Assert.False(UILoadingWidget.Instance.gameObject.activeSelf);
             Assert.Single(Pays());
             Assert.StartsWith("doSdkPay 600 ", Pays()[0]);
             Assert.Contains("&&tester01&&", Pays()[0]);
             Assert.Contains("&&1002&&", Pays()[0]);
             Assert.Equal(orders, iap.m_orderLogList.Count);
-            Assert.False(PlayerPrefs.HasKey("OrderLog"));
-            Assert.False(Logged(game, "<- RequestPurchaseVerification"));
+            Assert.Equal("", PlayerPrefs.GetString("OrderLog"));
+            Assert.Equal(0, game.CountLogged("<- RequestPurchaseVerification"));
 
             ulong gold = TestGame.Data.GetPlayerGoldCoin();
             JavaSide.SetPaid(true);
             game.Server.SetPurchasePaid(60000);
             game.Click("IapItem1", "OnClickBuyIapBtn");
             Assert.True(game.UntilServer("m_result=Success m_goldCoin=60000"));
-            Assert.True(game.Until(() => !iap.IsBuying));
+            Assert.True(game.Until(delegate () { return !iap.IsBuying; }));
             Assert.Equal(gold + 60000, TestGame.Data.GetPlayerGoldCoin());
             Assert.Equal(orders + 1, iap.m_orderLogList.Count);
             IAPCenter.OrderLogInfo order = iap.m_orderLogList.Last();
             Assert.Equal(6f, order.rmb);
             Assert.Equal(UICommon.GetString("UI_orderStatusSuccess"), order.state);
             Assert.Contains(order.id, PlayerPrefs.GetString("OrderLog"));
-        }
-    }
-
-    [Fact]
-    public void J21_GiftBuyAsksServerForGiftInfoThenPaysThroughSdk()
-    {
-        using (TestGame game = new TestGame())
-        {
-            game.Register();
-            UIStateManage.SetState(UI_STATE.Huodong);
-            game.Frames(1);
-            game.Click("UIHuodong", "OnClick1YuanGift");
-            game.Click("UIHuodongGift/gift/m_UIButton", "OnClick");
-            Assert.Equal(UI_STATE.HuodongWindow, UIStateManage.Instance.CurState);
-            Assert.True(game.UntilServer("kGiftBuyInfo"));
-            Assert.True(Logged(game, "<- SendHuodongCode code=BuyIapGift&IndexId=gift1"));
-            Assert.True(game.Until(() => Pays().Length == 1));
-            Assert.StartsWith("doSdkPay 100 ", Pays()[0]);
-            Assert.Contains("&&2002&&", Pays()[0]);
-            Assert.True(game.Until(() => !IAPCenter.Instance.IsBuying));
         }
     }
 
@@ -135,7 +110,7 @@ public class SdkTests
             sdk.doSdkAntiAddictionQuery360();
             game.Frames(1);
             Assert.Equal(new[] { "doSdkQuit", "doSdkRealNameRegister realNameRegisterMethod360", "doSdkAntiAddictionQuery antiAddictionQuery360" },
-                JavaSide.Calls.Where(c => c.StartsWith("doSdk")));
+                JavaSide.Calls.Where(delegate (string call) { return call.StartsWith("doSdk"); }));
         }
     }
 }

@@ -1,24 +1,24 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
     [Fact]
-    public void StartLoadsTablesKeepsOneAudioControllerAndSortsTweenPaths()
+    public void J1_StartLoadsTablesKeepsOneAudioControllerAndSortsTweenPaths()
     {
+        GameConfigure.Instance.notificationInfoList.Clear();
+        iTweenPathMgr.Instance.m_CanUseSmallPath.Clear();
+        iTweenPathMgr.Instance.m_CanUserLinePath.Clear();
         using (TestGame game = new TestGame())
         {
-            Assert.True(GameConfigure.Instance.roomInfoDic.Count >= 4);
-            FishAudioControllerMgr.Instance.Initialize();
-            Application.LoadLevelAdditiveAsync("GameScene");
-            game.Frames(2);
-            Assert.Equal(new[] { "small_01", "small_02" }, iTweenPathMgr.Instance.m_CanUseSmallPath.OrderBy(p => p));
-            Assert.Equal(new[] { "line_01", "line_02", "line_03" }, iTweenPathMgr.Instance.m_CanUserLinePath.OrderBy(p => p));
-            Application.UnloadLevel("GameScene");
-            game.Frames(1);
-            Assert.Null(GameObject.Find("GameScene"));
-            Assert.Single(Engine.Roots, o => o.name == "AudioController");
+            Assert.NotEmpty(GameConfigure.Instance.notificationInfoList);
+            Assert.Equal(new string[] { "small_01", "small_02" }, iTweenPathMgr.Instance.m_CanUseSmallPath);
+            Assert.Equal(new string[] { "line_01", "line_02", "line_03" }, iTweenPathMgr.Instance.m_CanUserLinePath);
+            game.Register();
+            game.EnterRoom0();
+            NetLogicFunc.RequestLeaveRoom();
+            Assert.True(game.Until(delegate () { return GameObject.Find("GameScene") == null; }));
+            Assert.Single(Engine.Roots, delegate (GameObject root) { return root.name == "AudioController"; });
         }
     }
 }

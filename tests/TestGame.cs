@@ -41,6 +41,11 @@ public class TestGame : IDisposable
         Frames(2);
     }
 
+    public static DataCenter Data
+    {
+        get { return FishGameApp.Instance.DataCenter; }
+    }
+
     public void Frames(int count, float deltaTime = 0.02f)
     {
         for (int i = 0; i < count; i++)
@@ -67,32 +72,51 @@ public class TestGame : IDisposable
         return true;
     }
 
+    public int CountLogged(string text)
+    {
+        lock (Server.Log)
+        {
+            return Server.Log.Count(delegate (string line) { return line.Contains(text); });
+        }
+    }
+
     /// <summary>
     /// Runs frames until the server has logged a line holding the text, and a little longer so
     /// that its answers are handled.
     /// </summary>
     public bool UntilServer(string text)
     {
-        bool seen = Until(delegate () { lock (Server.Log) { return Server.Log.Any(l => l.Contains(text)); } });
+        bool seen = Until(delegate () { return CountLogged(text) > 0; });
         Thread.Sleep(30);
         Frames(3);
         return seen;
     }
 
-    public void Click(string obj, string method, object arg = null)
+    public void Push(string line)
     {
-        GameObject.Find(obj).SendMessage(method, arg);
+        GameServer.Push(line);
+        Thread.Sleep(40);
+        Frames(3);
+    }
+
+    public void Click(string objectName, string method, object argument = null)
+    {
+        GameObject.Find(objectName).SendMessage(method, argument);
     }
 
     public static string Text(string path)
     {
-        GameObject obj = GameObject.Find(path);
-        return obj == null ? null : obj.GetComponent<UILabel>().text;
+        GameObject found = GameObject.Find(path);
+        return found == null ? null : found.GetComponent<UILabel>().text;
     }
 
-    public static DataCenter Data
+    /// <summary>
+    /// Waits until the label at path shows the text, and checks it does.
+    /// </summary>
+    public void Sees(string path, string text)
     {
-        get { return FishGameApp.Instance.DataCenter; }
+        Until(delegate () { return Text(path) == text; });
+        Xunit.Assert.Equal(text, Text(path));
     }
 
     public void Register(string account = "tester01", string password = "secret01")
@@ -102,6 +126,12 @@ public class TestGame : IDisposable
         NetLogicFunc.RequestRegisterAccount();
         Until(delegate () { return FishGameApp.Instance.DataLogin.IsLogin && Data.GetSelfGUID() != Guid.Empty; });
         UntilServer("SynPlayerPump");
+    }
+
+    public void EnterRoom0()
+    {
+        NetLogicFunc.RequestEnterRoom(0, 0);
+        Until(delegate () { return UIStateManage.Instance.CurState == UI_STATE.GamingWindow; });
     }
 
     public void Dispose()

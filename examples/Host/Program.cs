@@ -164,8 +164,8 @@ public static class Program
                 return;
             }
             string[] parts = rest.Length == 0 ? new string[0] : rest.Split(' ');
-            MethodInfo method = type.GetMethods(PUBLIC).FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parts.Length)
-                ?? type.GetMethods(PUBLIC).FirstOrDefault(m => m.Name == name);
+            MethodInfo method = type.GetMethods(PUBLIC).FirstOrDefault(delegate (MethodInfo candidate) { return candidate.Name == name && candidate.GetParameters().Length == parts.Length; })
+                ?? type.GetMethods(PUBLIC).FirstOrDefault(delegate (MethodInfo candidate) { return candidate.Name == name; });
             if (method == null)
             {
                 Console.WriteLine("= " + Describe(Resolve(words[0])));
@@ -212,7 +212,7 @@ public static class Program
     }
 
     /// <summary>
-    /// A value as text; a list item by item, and an object of the game's with its public fields.
+    /// A value as text; a list item by item, and an object of the game's with public fields, with them.
     /// </summary>
     private static string Describe(object value)
     {
@@ -220,25 +220,39 @@ public static class Program
         {
             return "[" + string.Join(", ", ((System.Collections.IEnumerable)value).Cast<object>().Select(Describe)) + "]";
         }
-        if (value == null || value.GetType().Assembly != typeof(FishGameApp).Assembly || value.GetType().IsEnum)
+        if (value == null || value.GetType().Assembly != typeof(FishGameApp).Assembly || value.GetType().IsEnum || value.GetType().GetFields().Length == 0)
         {
             return value == null ? "null" : value.ToString();
         }
-        return "{" + string.Join(" ", value.GetType().GetFields().Select(f => f.Name + "=" + Describe(f.GetValue(value)))) + "}";
+        return "{" + string.Join(" ", value.GetType().GetFields().Select(delegate (FieldInfo field) { return field.Name + "=" + Describe(field.GetValue(value)); })) + "}";
     }
 
     /// <summary>
-    /// A type name followed by static or instance members, e.g. FishGameApp.Instance.DataLogin.
+    /// A type name (with its namespace, if it has one) followed by static or instance members, e.g.
+    /// FishGameApp.Instance.DataLogin or NetBox.ClientNetWork.Instance.
     /// </summary>
     private static object Resolve(string path)
     {
         string[] names = path.Split('.');
         Func<string, Type> find = delegate (string name)
         {
-            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(name) ?? a.GetType("UnityEngine." + name)).FirstOrDefault(t => t != null);
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type found = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         };
-        object target = find(names[0]);
-        int first = 1;
+        object target = null;
+        int first = 0;
+        while (target == null && first < names.Length)
+        {
+            first++;
+            target = find(string.Join(".", names, 0, first));
+        }
         if (target == null && GameObject.Find(names[0]) != null && names.Length > 1)
         {
             // An object of the scene and one of its components, e.g. UIHuafei/inputObj/input0.UIInput.
@@ -282,7 +296,7 @@ public static class Program
             }
             return value;
         }
-        MethodInfo implicitFrom = type.GetMethods().FirstOrDefault(m => m.Name == "op_Implicit" && m.ReturnType == type);
+        MethodInfo implicitFrom = type.GetMethods().FirstOrDefault(delegate (MethodInfo candidate) { return candidate.Name == "op_Implicit" && candidate.ReturnType == type; });
         if (implicitFrom != null)
         {
             return implicitFrom.Invoke(null, new object[] { Parse(text, implicitFrom.GetParameters()[0].ParameterType) });

@@ -47,6 +47,12 @@ public static class Scene
         fade.transform.parent = root.transform;
         fade.AddComponent<UISprite>().spriteName = "fade";
         fade.AddComponent<UISpriteAlphaAnimation>().startVisable = true;
+        foreach (string path in new string[] { "small_01", "small_02", "line_01", "line_02", "line_03" })
+        {
+            GameObject tweenPath = new GameObject(path);
+            tweenPath.transform.parent = root.transform;
+            tweenPath.AddComponent<iTweenPath>().pathName = path;
+        }
 
         // Out of the inactive root, each object wakes up with its fields wired, as after a scene load.
         foreach (Transform child in Children(root.transform))
@@ -60,12 +66,6 @@ public static class Scene
             GameObject scene = new GameObject("GameScene");
             scene.SetActive(false);
             scene.AddComponent<GameSceneUnload>();
-            foreach (string path in new string[] { "small_01", "small_02", "line_01", "line_02", "line_03" })
-            {
-                GameObject obj = new GameObject(path);
-                obj.transform.parent = scene.transform;
-                obj.AddComponent<iTweenPath>().pathName = path;
-            }
             scene.SetActive(true);
         });
     }

@@ -61,7 +61,7 @@ public partial class GameServer
         {
             case RequestCreateRoleName msg:
                 string name = msg.m_name.Trim();
-                bool used = m_accounts.Values.Any(a => a != account && a.m_nickName == name);
+                bool used = m_accounts.Values.Any(delegate (ServerAccount other) { return other != account && other.m_nickName == name; });
                 if (name.Length == 0 || used)
                 {
                     Notice(conn, NoticeAnnouncement.EventType.kNickNameError, used ? "The nickname is taken" : "The nickname is empty");
@@ -94,13 +94,13 @@ public partial class GameServer
                     Write("no robot joins");
                     break;
                 }
-                byte index = (byte)Enumerable.Range(1, ConstLength.MAX_ROOM_MEMBER_NUM).First(i => conn.m_robots.All(r => r.m_Index != i));
+                byte index = (byte)Enumerable.Range(1, ConstLength.MAX_ROOM_MEMBER_NUM).First(delegate (int free) { return conn.m_robots.All(delegate (NetRoomMemberInfo robot) { return robot.m_Index != free; }); });
                 NetRoomMemberInfo robot = Member(Guid.NewGuid(), index, BelongType.Robot, "Robot" + (++m_robotCount), 100000, 0, 0);
                 conn.m_robots.Add(robot);
                 Send(conn, new NoticeUserEnterRoom { member = robot });
                 break;
             case RequestRobotCancel msg:
-                foreach (NetRoomMemberInfo gone in conn.m_robots.Where(r => msg.m_type == RequestRobotCancel.Type.kAll || r.net_guid == msg.m_robotGUID).ToList())
+                foreach (NetRoomMemberInfo gone in conn.m_robots.Where(delegate (NetRoomMemberInfo robot) { return msg.m_type == RequestRobotCancel.Type.kAll || robot.net_guid == msg.m_robotGUID; }).ToList())
                 {
                     conn.m_robots.Remove(gone);
                     Send(conn, new NoticeUserLeaveRoom { net_guid = gone.net_guid });
@@ -145,7 +145,7 @@ public partial class GameServer
                 SendGold(conn);
                 break;
             case RefeshHuafeiFish:
-                HuafeiInfo huafei = cfg.huafeiCfgDic.Values.FirstOrDefault(h => h.m_roomIndex == conn.m_room);
+                HuafeiInfo huafei = cfg.huafeiCfgDic.Values.FirstOrDefault(delegate (HuafeiInfo info) { return info.m_roomIndex == conn.m_room; });
                 bool canDie = huafei != null && huafei.m_RefeshChance.Count > 0 && account.m_vouchers < huafei.m_iMaxNum;
                 Send(conn, new RefeshHuafeiFishResult { m_dieType = canDie ? RefeshHuafeiFishResult.DieType.kCanDie : RefeshHuafeiFishResult.DieType.kNoDie, m_Probability = (byte)(canDie ? huafei.m_RefeshChance[0] * 100 : 0) });
                 break;
@@ -190,7 +190,7 @@ public partial class GameServer
                     paid.m_goldCoin = m_paidGold;
                     account.m_gold += m_paidGold;
                     // In jiao: the gift asked for, else the shop row of that much gold, else 1 yuan per 1000 gold.
-                    IapInfo item = row >= 0 ? cfg.iapGiftInfoList[row] : cfg.iapInfoList.FirstOrDefault(r => (int)r.rewardCoin == m_paidGold);
+                    IapInfo item = row >= 0 ? cfg.iapGiftInfoList[row] : cfg.iapInfoList.FirstOrDefault(delegate (IapInfo shopItem) { return (int)shopItem.rewardCoin == m_paidGold; });
                     account.m_purchase += item != null ? (uint)Math.Round((float)item.costRMB * 10) : m_paidGold / 100;
                     account.m_membershipDays = paid.m_result == PurchaseVerificationResult.Result.MembershipSuccess ? (byte)30 : account.m_membershipDays;
                     account.m_giftBought |= row >= 0 && paid.m_result == PurchaseVerificationResult.Result.Success;
@@ -385,7 +385,7 @@ public partial class GameServer
         Send(conn, new OnlineResult { m_Type = OnlineResult.Type.Online });
         Send(conn, new SynJieRiFish());
         SynLeadboard board = new SynLeadboard { m_LeadBoardType = SynLeadboard.LeadBoardType.Gold };
-        foreach (ServerAccount rich in m_accounts.Values.OrderByDescending(a => a.m_gold).Take(10))
+        foreach (ServerAccount rich in m_accounts.Values.OrderByDescending(delegate (ServerAccount candidate) { return candidate.m_gold; }).Take(10))
         {
             board.leadBoard.Add(new LeadBoardData { m_accountID = rich.m_id, m_NickName = rich.m_nickName, m_value = rich.m_gold });
         }

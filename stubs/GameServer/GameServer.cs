@@ -101,14 +101,6 @@ public partial class GameServer
         }
     }
 
-    public static void AddGiftCode(string code, uint goldCoin)
-    {
-        lock (s_lock)
-        {
-            s_giftCodes[code] = goldCoin;
-        }
-    }
-
     // Builds the named SC_Protocol message with the given fields and sends it to every connection.
     public static void Push(string line)
     {

@@ -1,7 +1,6 @@
 // Stand-in for Unity's player loop (stub only): the scene, frames, lifecycle messages, coroutines,
 // Instantiate's cloning and additive scenes. The host and the tests drive it with RunFrame.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 
@@ -16,7 +15,6 @@ namespace UnityEngine
         internal static int m_frame;
         private static readonly List<Action> m_posted = new List<Action>();
         private static readonly Dictionary<string, Action> m_scenes = new Dictionary<string, Action>();
-        private static readonly List<string> m_sceneNames = new List<string>();
         private static readonly List<KeyValuePair<string, AsyncOperation>> m_loads = new List<KeyValuePair<string, AsyncOperation>>();
         private static readonly Dictionary<Tuple<Type, string>, MethodInfo> m_methods = new Dictionary<Tuple<Type, string>, MethodInfo>();
         private static readonly Dictionary<Type, List<FieldInfo>> m_fields = new Dictionary<Type, List<FieldInfo>>();
@@ -39,10 +37,6 @@ namespace UnityEngine
         // What a scene holds: build creates its objects when it is loaded.
         public static void DefineScene(string name, Action build)
         {
-            if (!m_scenes.ContainsKey(name))
-            {
-                m_sceneNames.Add(name);
-            }
             m_scenes[name] = build;
         }
 
@@ -95,7 +89,7 @@ namespace UnityEngine
                     c.Advance();
                 }
             }
-            m_coroutines.RemoveAll(c => c.m_done);
+            m_coroutines.RemoveAll(delegate (Coroutine coroutine) { return coroutine.m_done; });
             foreach (Object obj in m_toDestroy.ToArray())
             {
                 DestroyNow(obj);
@@ -123,7 +117,6 @@ namespace UnityEngine
                 m_posted.Clear();
             }
             m_scenes.Clear();
-            m_sceneNames.Clear();
             m_loads.Clear();
             m_buildingScene = null;
             m_frame = 0;
@@ -157,14 +150,6 @@ namespace UnityEngine
             }
             m_buildingScene = null;
             op.isDone = true;
-            int level = m_sceneNames.IndexOf(name) + 1;
-            foreach (Behaviour b in Behaviours())
-            {
-                if (b.m_onEnabled && !b.m_destroyed)
-                {
-                    Send(b, "OnLevelWasLoaded", level);
-                }
-            }
         }
 
         internal static void UnloadScene(string name)
@@ -481,32 +466,15 @@ namespace UnityEngine
             return list;
         }
 
-        // An object in the map becomes its copy; lists and arrays of objects or event delegates are
-        // copied with their items mapped (Unity serializes them into the clone).
+        // An object in the map becomes its copy.
         private static object Remap(object value, Dictionary<Object, Object> map)
         {
-            if (value is Object o)
+            Object copy;
+            if (value is Object && map.TryGetValue((Object)value, out copy))
             {
-                Object copy;
-                return map.TryGetValue(o, out copy) ? copy : value;
+                return copy;
             }
-            if (value is EventDelegate ed)
-            {
-                return ed.Rebind(map);
-            }
-            Type type = value == null ? null : value.GetType();
-            Type item = type == null ? null : type.IsArray ? type.GetElementType()
-                : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
-            if (item == null || !typeof(Object).IsAssignableFrom(item) && item != typeof(EventDelegate))
-            {
-                return value;
-            }
-            IList list = type.IsArray ? (IList)((Array)value).Clone() : (IList)Activator.CreateInstance(type, value);
-            for (int i = 0; i < list.Count; i++)
-            {
-                list[i] = Remap(list[i], map);
-            }
-            return list;
+            return value;
         }
     }
 }

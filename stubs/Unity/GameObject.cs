@@ -13,10 +13,6 @@ namespace UnityEngine
         internal bool m_dontDestroy;
         internal string m_scene;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, null, false)
         {
         }

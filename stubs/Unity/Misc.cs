@@ -36,11 +36,6 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
-        public static float Max(float a, float b)
-        {
-            return a > b ? a : b;
-        }
-
         // t is clamped to 0..1.
         public static float Lerp(float a, float b, float t)
         {
@@ -98,11 +93,6 @@ namespace UnityEngine
         public static int Range(int min, int max)
         {
             return System.Random.Shared.Next(min, max);
-        }
-
-        public static float Range(float min, float max)
-        {
-            return min + (float)System.Random.Shared.NextDouble() * (max - min);
         }
     }
 

@@ -36,11 +36,8 @@ public class UIInput : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public int resetCount;   // stub only: times ResetPosition was called
-
     public void ResetPosition()
     {
-        resetCount++;
     }
 }
 
@@ -99,7 +96,7 @@ public class EventDelegate
 
     public static bool Remove(List<EventDelegate> list, Callback callback)
     {
-        int index = list.FindIndex(d => d.m_callback == callback);
+        int index = list.FindIndex(delegate (EventDelegate listed) { return listed.m_callback == callback; });
         if (index >= 0)
         {
             list.RemoveAt(index);
@@ -114,16 +111,5 @@ public class EventDelegate
         {
             d.m_callback();
         }
-    }
-
-    // For Instantiate: a callback on an object of the cloned hierarchy goes to its copy.
-    internal EventDelegate Rebind(Dictionary<Object, Object> map)
-    {
-        Object copy;
-        if (m_callback.Target is Object target && map.TryGetValue(target, out copy))
-        {
-            return new EventDelegate((Callback)System.Delegate.CreateDelegate(typeof(Callback), copy, m_callback.Method));
-        }
-        return new EventDelegate(m_callback);
     }
 }

@@ -4,7 +4,7 @@ using System;
 
 namespace CodeStage.AntiCheat.ObscuredTypes
 {
-    public struct ObscuredInt : IEquatable<ObscuredInt>
+    public struct ObscuredInt
     {
         private readonly int m_key;
         private readonly int m_hidden;
@@ -30,28 +30,13 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.Value;
         }
 
-        public bool Equals(ObscuredInt other)
-        {
-            return Value == other.Value;
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredInt other && Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return Value.GetHashCode();
-        }
-
         public override string ToString()
         {
             return Value.ToString();
         }
     }
 
-    public struct ObscuredFloat : IEquatable<ObscuredFloat>
+    public struct ObscuredFloat
     {
         private readonly int m_key;
         private readonly int m_hidden;   // the float's bits, masked
@@ -75,21 +60,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator float(ObscuredFloat value)
         {
             return value.Value;
-        }
-
-        public bool Equals(ObscuredFloat other)
-        {
-            return Value.Equals(other.Value);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is ObscuredFloat other && Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return Value.GetHashCode();
         }
 
         public override string ToString()

@@ -57,11 +57,6 @@ namespace UnityEngine
             Data.ints[key] = value;
         }
 
-        public static bool HasKey(string key)
-        {
-            return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key);
-        }
-
         public static void Save()
         {
             File.WriteAllText(m_filePath, JsonMapper.ToJson(Data));

@@ -31,7 +31,7 @@ namespace UnityEngine
                 if (!m_loaded.TryGetValue(file, out asset))
                 {
                     string ext = Path.GetExtension(file).ToLowerInvariant();
-                    if (ext == ".txt" || ext == ".json" || ext == ".csv" || ext == ".bytes")
+                    if (ext == ".txt")
                     {
                         asset = new TextAsset(name, File.ReadAllText(file));
                     }

@@ -24,7 +24,7 @@ namespace UnityEngine
 
         public WWW(string url, WWWForm form)
         {
-            Task.Run(() => Post(url, form));
+            Task.Run(delegate () { return Post(url, form); });
         }
 
         public bool isDone

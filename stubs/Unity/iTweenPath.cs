@@ -1,4 +1,4 @@
-// Stand-in for the tween plug-in's iTweenPath: a named path, listed in paths while it is enabled.
+// Stand-in for the tween plug-in's iTweenPath: a named path, listed in paths once it is enabled.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,14 +10,5 @@ public class iTweenPath : MonoBehaviour
     private void OnEnable()
     {
         paths[pathName] = this;
-    }
-
-    private void OnDestroy()
-    {
-        iTweenPath listed;
-        if (paths.TryGetValue(pathName, out listed) && ReferenceEquals(listed, this))
-        {
-            paths.Remove(pathName);
-        }
     }
 }
