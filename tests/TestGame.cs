@@ -119,10 +119,10 @@ public class TestGame : IDisposable
         Xunit.Assert.Equal(text, Text(path));
     }
 
-    public void Register(string account = "tester01", string password = "secret01")
+    public void Register()
     {
-        FishGameApp.Instance.DataLogin.Account = account;
-        FishGameApp.Instance.DataLogin.Password = password;
+        FishGameApp.Instance.DataLogin.Account = "tester01";
+        FishGameApp.Instance.DataLogin.Password = "secret01";
         NetLogicFunc.RequestRegisterAccount();
         Until(delegate () { return FishGameApp.Instance.DataLogin.IsLogin && Data.GetSelfGUID() != Guid.Empty; });
         UntilServer("SynPlayerPump");

@@ -63,10 +63,7 @@ public static class Scene
 
         Engine.DefineScene("GameScene", delegate ()
         {
-            GameObject scene = new GameObject("GameScene");
-            scene.SetActive(false);
-            scene.AddComponent<GameSceneUnload>();
-            scene.SetActive(true);
+            new GameObject("GameScene").AddComponent<GameSceneUnload>();
         });
     }
 

@@ -7,49 +7,39 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         private readonly string m_className;
-        private bool m_disposed;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className)
         {
             m_className = className;
         }
 
         public T GetStatic<T>(string fieldName)
         {
-            return As<T>(JavaSide.GetStatic(ClassName(), fieldName));
+            return As<T>(JavaSide.GetStatic(m_className, fieldName));
         }
 
         public void Call(string methodName, params object[] args)
         {
-            JavaSide.Call(ClassName(), methodName, args);
+            JavaSide.Call(m_className, methodName, args);
         }
 
         public void CallStatic(string methodName, params object[] args)
         {
-            JavaSide.Call(ClassName(), methodName, args);
+            JavaSide.Call(m_className, methodName, args);
         }
 
         public T CallStatic<T>(string methodName, params object[] args)
         {
-            return As<T>(JavaSide.Call(ClassName(), methodName, args));
+            return As<T>(JavaSide.Call(m_className, methodName, args));
         }
 
+        // No Java VM: nothing to free.
         public void Dispose()
         {
-            m_disposed = true;
         }
 
         public override string ToString()
         {
-            return m_className;
-        }
-
-        private string ClassName()
-        {
-            if (m_disposed)
-            {
-                throw new ObjectDisposedException(m_className);
-            }
             return m_className;
         }
 

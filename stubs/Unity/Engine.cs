@@ -405,8 +405,9 @@ namespace UnityEngine
         }
 
         // Deep copy of a hierarchy; fields pointing inside it are pointed at the copies.
-        internal static GameObject Clone(GameObject original, Dictionary<Object, Object> map)
+        internal static GameObject Clone(GameObject original)
         {
+            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject copy = CloneTree(original, null, map);
             foreach (Object o in map.Values)
             {
@@ -414,9 +415,9 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo field in Fields(c.GetType()))
                     {
-                        object value = field.GetValue(c);
-                        object mapped = Remap(value, map);
-                        if (!ReferenceEquals(value, mapped))
+                        Object value = field.GetValue(c) as Object;
+                        Object mapped;
+                        if (!(value is null) && map.TryGetValue(value, out mapped))
                         {
                             field.SetValue(c, mapped);
                         }
@@ -464,17 +465,6 @@ namespace UnityEngine
                 m_fields[type] = list;
             }
             return list;
-        }
-
-        // An object in the map becomes its copy.
-        private static object Remap(object value, Dictionary<Object, Object> map)
-        {
-            Object copy;
-            if (value is Object && map.TryGetValue((Object)value, out copy))
-            {
-                return copy;
-            }
-            return value;
         }
     }
 }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine: the base of every engine object (name, instantiate, destroy, find).
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
     public class Object
@@ -42,16 +40,10 @@ namespace UnityEngine
             return m_name + " (" + GetType().Name + ")";
         }
 
-        // A GameObject is cloned whole; a component clones its object and gives back its own clone.
+        // A GameObject is cloned whole, with its children.
         public static Object Instantiate(Object original)
         {
-            if (original is null)
-            {
-                throw new System.ArgumentException("The Object you want to instantiate is null.");
-            }
-            Dictionary<Object, Object> map = new Dictionary<Object, Object>();
-            GameObject copy = Engine.Clone(original as GameObject ?? ((Component)original).gameObject, map);
-            return original is GameObject ? copy : map[original];
+            return Engine.Clone((GameObject)original);
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -81,10 +73,6 @@ namespace UnityEngine
                 if (!go.activeInHierarchy)
                 {
                     continue;
-                }
-                if (go is T found)
-                {
-                    return found;
                 }
                 foreach (Component c in go.m_components)
                 {
