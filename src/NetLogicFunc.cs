@@ -660,6 +660,7 @@ public class NetLogicFunc
     static public void SC_EnterRoomFail(SC_Protocol.EnterRoomFail param)
     {
         UILoadingWidget.Instance.Hide();
+        UISceneLoadingWidget.Instance.Hide();
         if (FishGameApp.Instance.GameState.CurRoomIndex < 0 )
         {
             UIPopupDialog.Instance.ShowDialog(UICommon.GetString("UI_Enter_Room_Fail"), null, UIPopupDialog.DialogButtonType.kOk);

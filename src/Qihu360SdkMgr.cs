@@ -39,7 +39,7 @@ public class Qihu360SdkMgr : MonoBehaviour
 		{
 			using (AndroidJavaObject androidJavaObject = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				androidJavaObject.Call("InitSDK", base.gameObject.name, "http://360.quavovio.com:8081/Pay360Server/getUser?token=");
+				androidJavaObject.Call("InitSDK", base.gameObject.name, "https://360.quavovio.com:8081/Pay360Server/getUser?token=");
 			}
 		}
 	}

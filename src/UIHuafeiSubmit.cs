@@ -17,14 +17,13 @@ public class UIHuafeiSubmit : MonoBehaviour
     {
         AudioController.Play("UIClick");
 
-        // Both fields must be exactly 11 characters and equal; the length is checked before
-        // trimming, but the trimmed value is what gets sent.
-        if (input0.value.Length != 11 || input1.value.Length != 11)
+        // Both fields, trimmed, must be exactly 11 characters and equal.
+        if (input0.value.Trim().Length != 11 || input1.value.Trim().Length != 11)
         {
             UIPopupDialog.Instance.ShowDialogOnlyOKBtn(UICommon.GetString("UI_PhoneNumError"), null, 26);
             return;
         }
-        if (input0.value != input1.value)
+        if (input0.value.Trim() != input1.value.Trim())
         {
             UIPopupDialog.Instance.ShowDialogOnlyOKBtn(UICommon.GetString("UI_PhoneNumError1"), null, 26);
             return;
@@ -37,7 +36,7 @@ public class UIHuafeiSubmit : MonoBehaviour
         string key = "UI_HuafeShop" + UIHuafeiItem.s_CurSelect;
 
         info.huqfei = UICommon.GetString(key);
-        info.tel = input0.value;
+        info.tel = input0.value.Trim();
         info.dt = System.DateTime.Now;
         ExchangeHistory.Instance.m_exchangeLogList.Add(info);
         // Inputs are reset to their default text so a later exchange starts empty.

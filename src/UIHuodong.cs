@@ -62,7 +62,7 @@ public class UIHuodong : UIState
         {
             // Entering the gift window records the current state as a close target; the gift
             // window itself always returns to HuodongWindow on close.
-            UIHuafeiHelp.S_CLOSE_STATE = UIStateManage.Instance.CurState;
+            UIHuodongGift.S_CLOSE_STATE = UIStateManage.Instance.CurState;
             UIStateManage.SetState(UI_STATE.HuodongGiftWindow);
             if (initShow != null)
                 initShow(1);
@@ -85,7 +85,7 @@ public class UIHuodong : UIState
         }
         else
         {
-            UIHuafeiHelp.S_CLOSE_STATE = UIStateManage.Instance.CurState;
+            UIHuodongGift.S_CLOSE_STATE = UIStateManage.Instance.CurState;
             UIStateManage.SetState(UI_STATE.HuodongGiftWindow);
             if (initShow != null)
                 initShow(0);
@@ -100,7 +100,7 @@ public class UIHuodong : UIState
     }
     public void OnClickNobilityGift()
     {
-        UIHuafeiHelp.S_CLOSE_STATE = UIStateManage.Instance.CurState;
+        UIHuodongGift.S_CLOSE_STATE = UIStateManage.Instance.CurState;
         UIStateManage.SetState(UI_STATE.HuodongGiftWindow);
         if (initShow != null)
             initShow(2);

@@ -45,6 +45,8 @@ public class UISpriteAlphaAnimation : MonoBehaviour {
 		Color newColor = sprite.color;
 		newColor.a = startAlpha;
 		sprite.color = newColor;
+		StopCoroutine ("DoLoic");
+		countTime = 0;
 		StartCoroutine ("DoLoic");
 	}
 	

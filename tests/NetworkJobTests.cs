@@ -171,6 +171,7 @@ public class NetworkJobTests
             Assert.Equal(-1, (int)FishGameApp.Instance.GameState.CurRoomIndex);
             NetLogicFunc.RequestEnterRoom(1, 0);
             game.Sees(POPUP, "Failed to enter the room.");
+            Assert.False(UISceneLoadingWidget.Instance.gameObject.activeSelf);
         }
     }
 

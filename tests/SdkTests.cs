@@ -44,6 +44,7 @@ public class SdkTests
             Assert.Equal("360001", login.Account);
             Assert.True(game.CountLogged("m_deviceName=tester360 m_channel=360 m_version=10 m_account=360001") > 0);
             Assert.False(UILoadingWidget.Instance.gameObject.activeSelf);
+            Assert.Contains("InitSDK Qihu360SdkMgr https://", JavaSide.Calls.Single(delegate (string call) { return call.StartsWith("InitSDK "); }));
 
             NetLogicFunc.RequestEnterRoom(0, 0);
             Assert.True(game.Until(delegate () { return UIStateManage.Instance.CurState == UI_STATE.GamingWindow; }));

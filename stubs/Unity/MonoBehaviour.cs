@@ -16,7 +16,24 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
+            Coroutine c = StartCoroutine((IEnumerator)method.Invoke(this, null));
+            if (c != null)
+            {
+                c.m_methodName = methodName;
+            }
+            return c;
+        }
+
+        // Stops every routine of this behaviour that StartCoroutine(methodName) started.
+        public void StopCoroutine(string methodName)
+        {
+            foreach (Coroutine c in Engine.m_coroutines)
+            {
+                if (c.m_owner == this && c.m_methodName == methodName)
+                {
+                    c.m_done = true;
+                }
+            }
         }
 
         // Runs the routine up to its first yield now, then once a frame.
@@ -41,6 +58,7 @@ namespace UnityEngine
         private readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         private object m_wait;
         internal bool m_done;
+        internal string m_methodName;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
