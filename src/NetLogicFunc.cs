@@ -461,7 +461,7 @@ public class NetLogicFunc
             if (FishGameApp.Instance.DataCenter.GetFreezePsw() != 0)
             {
                 UIUnFreezeCoin.Instance.Show(UICamera.mainCamera.gameObject, delegate () {
-                    if ((int)FishGameApp.Instance.DataCenter.LoginRewardState != (int)NetPlayerData.Type.Unable)
+                    if (FishGameApp.Instance.DataCenter.LoginRewardState != NetPlayerData.Type.Unable)
                     {
                         if (FishGameApp.Instance.DataCenter.IsHideNewIap)
                         {
@@ -478,7 +478,7 @@ public class NetLogicFunc
             }
             else
             {
-                if ((int)FishGameApp.Instance.DataCenter.LoginRewardState != (int)NetPlayerData.Type.Unable)
+                if (FishGameApp.Instance.DataCenter.LoginRewardState != NetPlayerData.Type.Unable)
                 {
                     if (FishGameApp.Instance.DataCenter.IsHideNewIap)
                     {
@@ -609,7 +609,7 @@ public class NetLogicFunc
             }
             else
             {
-                FishGameApp.Instance.DataCenter.m_bigFishPump[param.m_FishType] = (int)param.m_SingleFishPump;
+                FishGameApp.Instance.DataCenter.m_bigFishPump[param.m_FishType] = param.m_SingleFishPump;
             }
         }
         else
@@ -622,7 +622,7 @@ public class NetLogicFunc
             {
                 if (param.m_SingleFishPump > 0)
                 {
-                    FishGameApp.Instance.DataCenter.m_bigFishPump.Add(param.m_FishType, (int)param.m_SingleFishPump);
+                    FishGameApp.Instance.DataCenter.m_bigFishPump.Add(param.m_FishType, param.m_SingleFishPump);
                 }
             }
         }
@@ -643,7 +643,7 @@ public class NetLogicFunc
             FishGameApp.Instance.GameState.SecneState = GameStateMgr.State.kGame;
         });
 
-        FishGameApp.Instance.GameState.CurRoomIndex = (ObscuredInt)(int)param.m_roomIndex;
+        FishGameApp.Instance.GameState.CurRoomIndex = param.m_roomIndex;
         FishGameApp.Instance.DataCenter.RoomMemberInfo = param.m_MemberList;
         UnityCommonFunction.Instance.LoadLevelAdditiveAsync("GameScene", endCallback.ToArray(), 2f);
         Int16 f = (Int16)param.m_PumpValue;
@@ -1035,13 +1035,13 @@ public class NetLogicFunc
             if (param.scoreList[i].max > param.scoreList[i].min)
             {
                 GameConfigure.Instance.fishBaseInfo[fishType].m_iScore = new ObscuredInt[2];
-                GameConfigure.Instance.fishBaseInfo[fishType].m_iScore[0] = (int)param.scoreList[i].min;
-                GameConfigure.Instance.fishBaseInfo[fishType].m_iScore[1] = (int)param.scoreList[i].max;
+                GameConfigure.Instance.fishBaseInfo[fishType].m_iScore[0] = param.scoreList[i].min;
+                GameConfigure.Instance.fishBaseInfo[fishType].m_iScore[1] = param.scoreList[i].max;
             }
             else
             {
                 GameConfigure.Instance.fishBaseInfo[fishType].m_iScore = new ObscuredInt[1];
-                GameConfigure.Instance.fishBaseInfo[fishType].m_iScore[0] = (int)param.scoreList[i].min;
+                GameConfigure.Instance.fishBaseInfo[fishType].m_iScore[0] = param.scoreList[i].min;
             }
         }
 
@@ -1090,7 +1090,7 @@ public class NetLogicFunc
         if (param.m_dieType == RefeshSpecialFishResult.DieType.kCanDie)
         {
             GameGoldShipFishMgr.s_GoldShipData.m_bCanDie = true;
-            GameGoldShipFishMgr.s_GoldShipData.m_Probability = (byte)param.m_Probability;
+            GameGoldShipFishMgr.s_GoldShipData.m_Probability = param.m_Probability;
         }
         else
         {

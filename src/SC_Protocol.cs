@@ -232,30 +232,30 @@ namespace SC_Protocol
             packet.PushByteArray(playerName, playerName.Length);
             packet.PushUInt16(m_player.m_iLv); //等级
             packet.PushUInt32(m_player.m_iExp);//经验
-            packet.PushUInt64((UInt64)m_player.m_iGoldCoin);//金币
+            packet.PushUInt64(m_player.m_iGoldCoin);//金币
             packet.PushByte(m_player.m_iUnlockVIP);//是否已经开启VIP
-            packet.PushByte((byte)m_player.m_iCurVip);//当前VIP
+            packet.PushByte(m_player.m_iCurVip);//当前VIP
             packet.PushByte(m_player.m_iAwardNum);//领取VIP奖励次数
             packet.PushUInt64(m_player.m_iRemainSeconds);//vip剩余时间
-            packet.PushUInt32((UInt32)m_player.m_iHuafeiCard);//话费
+            packet.PushUInt32(m_player.m_iHuafeiCard);//话费
             packet.PushByte(m_player.m_iLoginRewardNum);//领取正常的登录次数
             packet.PushByte((byte)m_player.m_type);//正常玩家还是机器人
             // The recharge amount is counted in jiao, one tenth of a yuan; for example, 10 yuan is
             // sent as 100.
-            packet.PushUInt32((UInt32)m_player.m_iPurchaseNum);//玩家充值的数量，单位是角
-            packet.PushUInt64((UInt64)m_player.m_VipExpireTime);//玩家VIP到期时间
-            packet.PushByte((byte)m_player.m_HeadIconIndex);//玩家的头像
-            packet.PushUInt16((UInt16)m_player.m_goldLockPsw);//保险箱密码
-            packet.PushUInt64((UInt64)m_player.m_totleKillFishScore);//打死的总分
-            packet.PushByte((byte)m_huodong.shareQQ);
-            packet.PushByte((byte)m_huodong.shareQzone);
-            packet.PushByte((byte)m_huodong.shareWeixin);
-            packet.PushByte((byte)m_huodong.shareCircel);
-            packet.PushByte((byte)m_huodong.shareOther);
+            packet.PushUInt32(m_player.m_iPurchaseNum);//玩家充值的数量，单位是角
+            packet.PushUInt64(m_player.m_VipExpireTime);//玩家VIP到期时间
+            packet.PushByte(m_player.m_HeadIconIndex);//玩家的头像
+            packet.PushUInt16(m_player.m_goldLockPsw);//保险箱密码
+            packet.PushUInt64(m_player.m_totleKillFishScore);//打死的总分
+            packet.PushByte(m_huodong.shareQQ);
+            packet.PushByte(m_huodong.shareQzone);
+            packet.PushByte(m_huodong.shareWeixin);
+            packet.PushByte(m_huodong.shareCircel);
+            packet.PushByte(m_huodong.shareOther);
             // Dates are sent as DateTime.Ticks in a UInt64 and rebuilt with new
             // DateTime((long)ticks), so only non-negative tick values survive the round trip.
             packet.PushUInt64((UInt64)m_huodong.shareDate.Ticks);
-            packet.PushByte((byte)m_huodong.MembershipValidNum);
+            packet.PushByte(m_huodong.MembershipValidNum);
             packet.PushUInt64((UInt64)m_huodong.MembershipGetDate.Ticks);
             packet.PushByte((byte)(m_huodong.bHaveBuyOneYuanGift ? 1 : 0));
             // The boss kill count is sent as one byte, so a dictionary with more than 255 entries
@@ -305,7 +305,7 @@ namespace SC_Protocol
             {
                 return false;
             }
-            m_player.m_iGoldCoin = (UInt64)gold;
+            m_player.m_iGoldCoin = gold;
             if (!packet.PopByte(ref m_player.m_iUnlockVIP))
             {
                 return false;
@@ -585,7 +585,7 @@ namespace SC_Protocol
             PackPacket packet = new PackPacket();
             packet.PushByte((byte)m_result);
             packet.PushByte(m_rewardNum);
-            packet.PushUInt16((UInt16)m_remainingTime);
+            packet.PushUInt16(m_remainingTime);
             MakePacket(packet);
             return packet;
         }
@@ -782,7 +782,7 @@ namespace SC_Protocol
             for (int i = 0; i < m_size; i++)
             {
                 packet.PushByte((byte)scoreList[i].m_fishType);
-                packet.PushUInt16((UInt16)scoreList[i].min);
+                packet.PushUInt16(scoreList[i].min);
                 packet.PushUInt16(scoreList[i].max);
             }
             // The room limit count is also truncated to a byte, limiting the list to 255 entries.
@@ -941,13 +941,13 @@ namespace SC_Protocol
                 {
                     return false;
                 }
-                netRoomMemberInfo.m_iGoldCoin = (UInt64)gold;//玩家金币
+                netRoomMemberInfo.m_iGoldCoin = gold;//玩家金币
                 byte cannonIndex = 0;
                 if (!packet.PopByte(ref cannonIndex))   //炮台类型
                 { 
                     return false; 
                 }
-                netRoomMemberInfo.m_iCannonIndex = (byte)cannonIndex;
+                netRoomMemberInfo.m_iCannonIndex = cannonIndex;
                 if (!packet.PopByte(ref netRoomMemberInfo.m_VipLv)) 
                 { 
                     return false; 
@@ -1035,9 +1035,9 @@ namespace SC_Protocol
             byte[] playerName = new byte[17];
             NetFunction.Convert2Bytes(member.m_name, ref playerName);//昵称
             packet.PushByteArray(playerName, playerName.Length);
-            packet.PushUInt64((UInt64)member.m_iGoldCoin);         //玩家金币
-            packet.PushByte((byte)member.m_iCannonIndex);        //炮台类型
-            packet.PushByte((byte)member.m_VipLv);                //VIP等级
+            packet.PushUInt64(member.m_iGoldCoin);         //玩家金币
+            packet.PushByte(member.m_iCannonIndex);        //炮台类型
+            packet.PushByte(member.m_VipLv);                //VIP等级
             MakePacket(packet);
             return packet;
         }
@@ -1076,13 +1076,13 @@ namespace SC_Protocol
             {
                 return false;
             }
-            member.m_iGoldCoin = (UInt64)gold;//玩家金币
+            member.m_iGoldCoin = gold;//玩家金币
             byte cannonIndex = 0;
             if (!packet.PopByte(ref cannonIndex)) 
             { 
                 return false; 
             }
-            member.m_iCannonIndex = (byte)cannonIndex;
+            member.m_iCannonIndex = cannonIndex;
             if (!packet.PopByte(ref member.m_VipLv)) 
             { 
                 return false; 
@@ -1368,7 +1368,7 @@ namespace SC_Protocol
                 packet.PushUInt32(emailDic[id].value);
                 packet.PushUInt64(emailDic[id].AccountID);
                 packet.PushByte((byte)emailDic[id].mailState);
-                packet.PushUInt64((UInt64)emailDic[id].SysEmailID);
+                packet.PushUInt64(emailDic[id].SysEmailID);
             }
             MakePacket(packet);
             return packet;
@@ -1957,7 +1957,7 @@ namespace SC_Protocol
                 byte[] playerName = new byte[17];
                 NetFunction.Convert2Bytes(leadBoard[i].m_NickName, ref playerName);
                 packet.PushByteArray(playerName, playerName.Length);
-                packet.PushUInt64((UInt64)leadBoard[i].m_value);
+                packet.PushUInt64(leadBoard[i].m_value);
             }
             MakePacket(packet);
             return packet;

@@ -28,7 +28,7 @@ public class UIHuafeiItem : MonoBehaviour
     {
         // The voucher balance is compared as a long against the configured price; the request is
         // sent only when the balance covers it.
-        if ((long)FishGameApp.Instance.DataCenter.HuafeiCard >= GameConfigure.Instance.itemExchangeDic[index].needNum)
+        if (FishGameApp.Instance.DataCenter.HuafeiCard >= GameConfigure.Instance.itemExchangeDic[index].needNum)
         {
             s_CurSelect = index;
             // Type 1 items need no phone number and are requested at once; every other type opens

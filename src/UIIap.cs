@@ -51,7 +51,7 @@ public class UIIap : UIState
         NetGameDelegate.OnSynPlayerGoldCoinEvent += RefeshScore;
         NetGameDelegate.OnPurchaseVerificationResultEvent += RefeshScore;
 
-        userInfo.SetScore((ulong)FishGameApp.Instance.DataCenter.GetPlayerGoldCoin());
+        userInfo.SetScore(FishGameApp.Instance.DataCenter.GetPlayerGoldCoin());
         huafeiInfo.SetLabel(FishGameApp.Instance.DataCenter.HuafeiCard.ToString());
     }
 
@@ -89,7 +89,7 @@ public class UIIap : UIState
 
     private void RefeshScore(PurchaseVerificationResult param)
     {
-        userInfo.SetScore((ulong)FishGameApp.Instance.DataCenter.GetPlayerGoldCoin());
+        userInfo.SetScore(FishGameApp.Instance.DataCenter.GetPlayerGoldCoin());
     }
 
     public void ShowDuanxinBuyUI()

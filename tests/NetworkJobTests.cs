@@ -120,7 +120,7 @@ public class NetworkJobTests
             Assert.NotEqual(Guid.Empty, Data.GetSelfGUID());
             Assert.Equal(5000UL, Data.GetPlayerGoldCoin());
             Assert.Equal(NetPlayerData.Type.CanGet, Data.LoginRewardState);
-            Assert.Equal(10000, (int)GameConfigure.Instance.roomInfoDic[1].limit);
+            Assert.Equal(10000, GameConfigure.Instance.roomInfoDic[1].limit);
             Assert.Equal(new int[] { 50, 70 }, GameConfigure.Instance.fishBaseInfo[FishType.GoldShark17].m_iScore.Select(delegate (ObscuredInt score) { return (int)score; }));
             Assert.Equal(FishType.Fish08, FishGroup.JieRiFish);
             Assert.Equal(5000UL, Data.LeadBoardList.Single().m_value);

@@ -322,7 +322,7 @@ public partial class GameServer
                 account.m_membershipDate = DateTime.Now;
                 account.m_gold += (UInt64)award;
                 json["result"] = 0;
-                json["validNum"] = (int)account.m_membershipDays;
+                json["validNum"] = account.m_membershipDays;
                 json["award"] = award;
             }
             Notice(conn, NoticeAnnouncement.EventType.kMembershipAwardInfo, json.ToJson());
