@@ -407,11 +407,11 @@ namespace CS_Protocol
     }
 
     // 开炮
-    public class ReuqestFire : BaseProtocol
+    public class RequestFire : BaseProtocol
     {
         public byte m_iCannonIndex = 0;
 
-        public ReuqestFire()
+        public RequestFire()
             : base(111)
         { }
 

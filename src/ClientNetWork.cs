@@ -143,7 +143,7 @@ namespace NetBox
             }
         }
 
-        public static void Client_OnConnectedResult(SC_Protocol.ConncetedServerResult param)
+        public static void Client_OnConnectedResult(SC_Protocol.ConnectedServerResult param)
         {
             SDebug.Log("Connected to the game server, result " + param.m_result);
         }

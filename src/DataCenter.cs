@@ -21,7 +21,7 @@ public class DataCenter
     public byte ShareQQ;
     public byte ShareQzone;
     public byte ShareWeixin;
-    public byte ShareCircel;
+    public byte ShareCircle;
     public byte MembershipValidNum;
     public DateTime MembershipGetDate;
     public bool BHaveBuyOneYuanGift;
@@ -53,7 +53,7 @@ public class DataCenter
         ShareQQ = huodong.shareQQ;
         ShareQzone = huodong.shareQzone;
         ShareWeixin = huodong.shareWeixin;
-        ShareCircel = huodong.shareCircel;
+        ShareCircle = huodong.shareCircle;
         MembershipValidNum = huodong.MembershipValidNum;
         MembershipGetDate = huodong.MembershipGetDate;
         BHaveBuyOneYuanGift = huodong.bHaveBuyOneYuanGift;

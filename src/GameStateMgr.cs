@@ -12,7 +12,7 @@ public class GameStateMgr
     /// -1 while the player is in no room.
     /// </summary>
     public ObscuredInt CurRoomIndex = -1;
-    public State SecneState = State.kUI;
+    public State SceneState = State.kUI;
 
     /// <summary>
     /// The cannon of the player's own member of the room, as the server last said.

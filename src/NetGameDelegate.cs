@@ -7,8 +7,8 @@ using SC_Protocol;
 /// </summary>
 public class NetGameDelegate
 {
-    public static Action<ConncetedServerResult> OnConnectedServerResultEvent;
-    public static Action<RegisterAccountResult> OnRegisterAccountReslutEvent;
+    public static Action<ConnectedServerResult> OnConnectedServerResultEvent;
+    public static Action<RegisterAccountResult> OnRegisterAccountResultEvent;
     public static Action<LoginResult> OnLoginResultEvent;
     public static Action<LogOutResult> OnLogOutResultEvent;
     public static Action<SynPlayerData> OnSynPlayerDataEvent;
@@ -25,7 +25,7 @@ public class NetGameDelegate
     public static Action<NoticeUserFire> OnNoticeUserFire;
     public static Action<NoticeUserHitFish> OnNoticeUserHitFish;
     public static Action<NoticeAnnouncement> OnUserChgCannon;
-    public static Action<NoticeAnnouncement> OnNikeNameResult;
+    public static Action<NoticeAnnouncement> OnNickNameResult;
     public static Action<NoticeAnnouncement> OnMembershipAwardResultEvent;
     public static Action<NoticeRewardResult> OnNoticeRewardResult;
     public static Action<NoticeGiftResult> OnNoticeGiftResult;

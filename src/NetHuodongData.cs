@@ -8,7 +8,7 @@ public class NetHuodongData
     public byte shareQQ;
     public byte shareQzone;
     public byte shareWeixin;
-    public byte shareCircel;
+    public byte shareCircle;
     public byte shareOther;
     public DateTime shareDate;
     public byte MembershipValidNum;

@@ -258,7 +258,7 @@ public class NetLogicFunc
 
     static public void RequestFire()
     {
-        ReuqestFire log = new ReuqestFire();
+        RequestFire log = new RequestFire();
         log.m_iCannonIndex = (byte)FishGameApp.Instance.GameState.CurCannonIndex;
         PackPacket pack = log.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
@@ -382,10 +382,10 @@ public class NetLogicFunc
     }
 
     #region OnPacket_
-    static public void SC_ConnectedServerResult(SC_Protocol.ConncetedServerResult param)
+    static public void SC_ConnectedServerResult(SC_Protocol.ConnectedServerResult param)
     {
         SDebug.Log(" SC_ConnectedResult  :  " + param.m_result);
-        if (param.m_result == SC_Protocol.ConncetedServerResult.Result.kSuccess)
+        if (param.m_result == SC_Protocol.ConnectedServerResult.Result.kSuccess)
         {
             FishGameApp.Instance.NetSecretKey = param.m_key;
             if (OnConnectedServerSucess != null)
@@ -430,9 +430,9 @@ public class NetLogicFunc
             UILoadingWidget.Instance.Hide();
         }
 
-        if (NetGameDelegate.OnRegisterAccountReslutEvent != null)
+        if (NetGameDelegate.OnRegisterAccountResultEvent != null)
         {
-            NetGameDelegate.OnRegisterAccountReslutEvent(param);
+            NetGameDelegate.OnRegisterAccountResultEvent(param);
         }
     }
 
@@ -595,9 +595,9 @@ public class NetLogicFunc
         }
     }
 
-    static public void SC_SynPlayerPumpVaule(SC_Protocol.SynPlayerPump param)
+    static public void SC_SynPlayerPumpValue(SC_Protocol.SynPlayerPump param)
     {
-        SDebug.Log("SC_SynPlayerPumpVaule");
+        SDebug.Log("SC_SynPlayerPumpValue");
         Int16 f = (Int16)param.m_iPump;
         FishGameApp.Instance.DataCenter.m_PumpValue = f * 0.001;
 
@@ -640,7 +640,7 @@ public class NetLogicFunc
             UIStateManage.SetState(UI_STATE.GamingWindow);
         });
         endCallback.Add(delegate () {
-            FishGameApp.Instance.GameState.SecneState = GameStateMgr.State.kGame;
+            FishGameApp.Instance.GameState.SceneState = GameStateMgr.State.kGame;
         });
 
         FishGameApp.Instance.GameState.CurRoomIndex = param.m_roomIndex;
@@ -681,7 +681,7 @@ public class NetLogicFunc
             GameSceneUnload unloadScene = GameObject.FindObjectOfType<GameSceneUnload>();
             unloadScene.UnloadScene();
             UIStateManage.SetState(UI_STATE.RoomWindow);
-            FishGameApp.Instance.GameState.SecneState = GameStateMgr.State.kUI;
+            FishGameApp.Instance.GameState.SceneState = GameStateMgr.State.kUI;
             AudioController.PlayMusic("BG_01");
         }
         else {
@@ -874,9 +874,9 @@ public class NetLogicFunc
         }
         else if (param.m_eventType == NoticeAnnouncement.EventType.kNickNameSuccess || param.m_eventType == NoticeAnnouncement.EventType.kNickNameError)
         {
-            if (NetGameDelegate.OnNikeNameResult != null)
+            if (NetGameDelegate.OnNickNameResult != null)
             {
-                NetGameDelegate.OnNikeNameResult(param);
+                NetGameDelegate.OnNickNameResult(param);
             }
         }
         else if(param.m_eventType == NoticeAnnouncement.EventType.kGiftBuyInfo)

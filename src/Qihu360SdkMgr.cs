@@ -174,7 +174,7 @@ public class Qihu360SdkMgr : MonoBehaviour
 			GameSceneUnload gameSceneUnload = UnityEngine.Object.FindObjectOfType<GameSceneUnload>();
 			gameSceneUnload.UnloadScene();
 			UIStateManage.SetState(UI_STATE.RoomWindow);
-			FishGameApp.Instance.GameState.SecneState = GameStateMgr.State.kUI;
+			FishGameApp.Instance.GameState.SceneState = GameStateMgr.State.kUI;
 		}
 		if (FishGameApp.Instance.DataLogin.IsLogin)
 		{

@@ -31,7 +31,7 @@ namespace SC_Protocol
     }
 
     // 连接服务器返回,只会返回这一个
-    public class ConncetedServerResult : BaseProtocol
+    public class ConnectedServerResult : BaseProtocol
     {
         /// <summary>
         /// The numbering is explicit because the result goes over the wire as a single byte, so
@@ -48,7 +48,7 @@ namespace SC_Protocol
         public Result m_result = Result.kError;
         public string m_key = string.Empty;
 
-        public ConncetedServerResult()
+        public ConnectedServerResult()
             : base(2)
         {
         }
@@ -250,7 +250,7 @@ namespace SC_Protocol
             packet.PushByte(m_huodong.shareQQ);
             packet.PushByte(m_huodong.shareQzone);
             packet.PushByte(m_huodong.shareWeixin);
-            packet.PushByte(m_huodong.shareCircel);
+            packet.PushByte(m_huodong.shareCircle);
             packet.PushByte(m_huodong.shareOther);
             // Dates are sent as DateTime.Ticks in a UInt64 and rebuilt with new
             // DateTime((long)ticks), so only non-negative tick values survive the round trip.
@@ -279,12 +279,12 @@ namespace SC_Protocol
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
             
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            m_InstanceGUID = new Guid(signle_guid);
+            m_InstanceGUID = new Guid(single_guid);
 
             byte[] playerName = new byte[17];
             if (!packet.PopByteArray(ref playerName, playerName.Length))
@@ -381,7 +381,7 @@ namespace SC_Protocol
             {
                 return false;
             }
-            if (!packet.PopByte(ref m_huodong.shareCircel))
+            if (!packet.PopByte(ref m_huodong.shareCircle))
             {
                 return false;
             }
@@ -475,12 +475,12 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            m_InstanceGUID = new Guid(signle_guid);
+            m_InstanceGUID = new Guid(single_guid);
             if (!packet.PopUInt64(ref m_iGoldCoin))
             {
                 return false;
@@ -683,12 +683,12 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            net_guid = new Guid(signle_guid);
+            net_guid = new Guid(single_guid);
             byte nRes = 0;
             if (!packet.PopByte(ref nRes))
             {
@@ -909,12 +909,12 @@ namespace SC_Protocol
             {
                 NetRoomMemberInfo netRoomMemberInfo = new NetRoomMemberInfo();
 
-                byte[] signle_guid = new byte[16];
-                if (!packet.PopByteArray(ref signle_guid, 16))
+                byte[] single_guid = new byte[16];
+                if (!packet.PopByteArray(ref single_guid, 16))
                 {
                     return false;
                 }
-                netRoomMemberInfo.net_guid = new Guid(signle_guid);
+                netRoomMemberInfo.net_guid = new Guid(single_guid);
                 if (!packet.PopByte(ref netRoomMemberInfo.m_Index))
                 {
                     return false;
@@ -1046,12 +1046,12 @@ namespace SC_Protocol
         {
             member = new NetRoomMemberInfo();
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            member.net_guid = new Guid(signle_guid);
+            member.net_guid = new Guid(single_guid);
 
             if (!packet.PopByte(ref member.m_Index))
             {
@@ -1112,12 +1112,12 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            net_guid = new Guid(signle_guid);
+            net_guid = new Guid(single_guid);
             return true;
         }
     }
@@ -1145,12 +1145,12 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            net_guid = new Guid(signle_guid);
+            net_guid = new Guid(single_guid);
             if (!packet.PopByte(ref m_iCannonIndex))
             {
                 return false;
@@ -1224,12 +1224,12 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            net_guid = new Guid(signle_guid);
+            net_guid = new Guid(single_guid);
             if (!packet.PopByte(ref m_iCannonIndex))
             {
                 return false;
@@ -1262,12 +1262,12 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] signle_guid = new byte[16];
-            if (!packet.PopByteArray(ref signle_guid, 16))
+            byte[] single_guid = new byte[16];
+            if (!packet.PopByteArray(ref single_guid, 16))
             {
                 return false;
             }
-            net_guid = new Guid(signle_guid);
+            net_guid = new Guid(single_guid);
             byte type = 0;
             if (!packet.PopByte(ref type))
             {
@@ -1362,9 +1362,9 @@ namespace SC_Protocol
                 // followed by its 30 bytes.
                 UInt16 len = (UInt16)NetFunction.GetStringBytesLength(emailDic[id].content);
                 packet.PushUInt16(len);
-                byte[] cotent = new byte[len];
-                NetFunction.Convert2Bytes(emailDic[id].content, ref cotent);
-                packet.PushByteArray(cotent, cotent.Length);
+                byte[] content = new byte[len];
+                NetFunction.Convert2Bytes(emailDic[id].content, ref content);
+                packet.PushByteArray(content, content.Length);
                 packet.PushUInt32(emailDic[id].value);
                 packet.PushUInt64(emailDic[id].AccountID);
                 packet.PushByte((byte)emailDic[id].mailState);
@@ -1409,12 +1409,12 @@ namespace SC_Protocol
 
                 // The buffer is sized from the received length, so a zero length yields an empty
                 // array and an empty content string.
-                byte[] cotent = new byte[len];
-                if (!packet.PopByteArray(ref cotent, len))
+                byte[] content = new byte[len];
+                if (!packet.PopByteArray(ref content, len))
                 {
                     return false;
                 }
-                NetFunction.Convert2String(cotent, ref mail.content);
+                NetFunction.Convert2String(content, ref mail.content);
                 if (!packet.PopUInt32(ref mail.value))
                 {
                     return false;
@@ -1639,9 +1639,9 @@ namespace SC_Protocol
             // first, then exactly that many bytes.
             UInt16 len = (UInt16)NetFunction.GetStringBytesLength(msg);
             packet.PushUInt16(len);
-            byte[] cotent = new byte[len];
-            NetFunction.Convert2Bytes(msg, ref cotent);
-            packet.PushByteArray(cotent, cotent.Length);
+            byte[] content = new byte[len];
+            NetFunction.Convert2Bytes(msg, ref content);
+            packet.PushByteArray(content, content.Length);
             MakePacket(packet);
             return packet;
         }
@@ -1655,12 +1655,12 @@ namespace SC_Protocol
                 return false;
             }
 
-            byte[] cotent = new byte[len];
-            if (!packet.PopByteArray(ref cotent, len))
+            byte[] content = new byte[len];
+            if (!packet.PopByteArray(ref content, len))
             {
                 return false;
             }
-            NetFunction.Convert2String(cotent, ref msg);
+            NetFunction.Convert2String(content, ref msg);
             return true;
         }
     }

@@ -31,14 +31,14 @@ namespace NetSockets
         {
             m_handlers = new Dictionary<ushort, Action<byte[]>>();
             Add<HeartBeat>(delegate (HeartBeat param) { });
-            Add<ConncetedServerResult>(NetLogicFunc.SC_ConnectedServerResult);
+            Add<ConnectedServerResult>(NetLogicFunc.SC_ConnectedServerResult);
             Add<RegisterAccountResult>(NetLogicFunc.SC_RegisterAccountResult);
             Add<LoginResult>(NetLogicFunc.SC_LoginResult);
             Add<LogOutResult>(NetLogicFunc.SC_LogOutResult);
             Add<SynPlayerData>(NetLogicFunc.SC_SynPlayerData);
             Add<SynPlayerGoldCoin>(NetLogicFunc.SC_SynPlayerGoldCoin);
             Add<SynPlayerCostRMB>(NetLogicFunc.SC_SynPlayerCostRMB);
-            Add<SynPlayerPump>(NetLogicFunc.SC_SynPlayerPumpVaule);
+            Add<SynPlayerPump>(NetLogicFunc.SC_SynPlayerPumpValue);
             Add<EnterRoomSuccess>(NetLogicFunc.SC_EnterRoomSuccess);
             Add<EnterRoomFail>(NetLogicFunc.SC_EnterRoomFail);
             Add<LeaveRoomResult>(NetLogicFunc.SC_LeaveRoomResult);

@@ -31,7 +31,7 @@ public class UIHuodong : UIState
         downObj.SetActive(false);
         down360Obj.SetActive(true);
         // Both handlers added here are removed in Hide; keep the pairs matched.
-        NetGameDelegate.OnNoticeCanBuyGift += OnRequeBuyGiftResult;
+        NetGameDelegate.OnNoticeCanBuyGift += OnRequestBuyGiftResult;
         reflesh();
         NetGameDelegate.OnMembershipAwardResultEvent += reflesh;
     }
@@ -51,11 +51,11 @@ public class UIHuodong : UIState
     public override void Hide()
     {
         base.Hide();
-        NetGameDelegate.OnNoticeCanBuyGift -= OnRequeBuyGiftResult;
+        NetGameDelegate.OnNoticeCanBuyGift -= OnRequestBuyGiftResult;
         NetGameDelegate.OnMembershipAwardResultEvent -= reflesh;
     }
 
-    private void OnRequeBuyGiftResult(NoticeCanBuyGift param)
+    private void OnRequestBuyGiftResult(NoticeCanBuyGift param)
     {
         UILoadingWidget.Instance.Hide();
         if (param.m_state == NoticeCanBuyGift.State.success)

@@ -97,7 +97,7 @@ public class UIHuodongGift : UIState
             qqkjShareTotleNum = GameConfigure.Instance.shareNumList[3];
             qqShareNum.text = FishGameApp.Instance.DataCenter.ShareQQ + "/" + qqShareTotleNum;
             weixinShareNum.text = FishGameApp.Instance.DataCenter.ShareWeixin + "/" + weixinShareTotleNum;
-            pyqShareNum.text = FishGameApp.Instance.DataCenter.ShareCircel + "/" + pyqShareTotleNum;
+            pyqShareNum.text = FishGameApp.Instance.DataCenter.ShareCircle + "/" + pyqShareTotleNum;
             qqkjShareNum.text = FishGameApp.Instance.DataCenter.ShareQzone + "/" + qqkjShareTotleNum;
         }
         else if (index == 5)
@@ -170,7 +170,7 @@ public class UIHuodongGift : UIState
     }
     public void OnClickShareCircle()
     {
-        if (FishGameApp.Instance.DataCenter.ShareCircel < pyqShareTotleNum)
+        if (FishGameApp.Instance.DataCenter.ShareCircle < pyqShareTotleNum)
         {
             OnClickClose();
         }
@@ -194,7 +194,7 @@ public class UIHuodongGift : UIState
     {
         // The combined reward is requested only when all four share counts have reached their
         // limits.
-        if (FishGameApp.Instance.DataCenter.ShareQzone < qqkjShareTotleNum || FishGameApp.Instance.DataCenter.ShareWeixin < weixinShareTotleNum || FishGameApp.Instance.DataCenter.ShareCircel < pyqShareTotleNum || FishGameApp.Instance.DataCenter.ShareQQ < qqShareTotleNum)
+        if (FishGameApp.Instance.DataCenter.ShareQzone < qqkjShareTotleNum || FishGameApp.Instance.DataCenter.ShareWeixin < weixinShareTotleNum || FishGameApp.Instance.DataCenter.ShareCircle < pyqShareTotleNum || FishGameApp.Instance.DataCenter.ShareQQ < qqShareTotleNum)
         {
             UIPopupDialog.Instance.ShowDialogOnlyOKBtn(UICommon.GetString("UIHuoDongNoFinish"), null, 26);
         }

@@ -1,7 +1,7 @@
 public class iTweenPathMgr {
 	static private iTweenPathMgr _instance;
 	public System.Collections.Generic.List<string> m_CanUseSmallPath = new System.Collections.Generic.List<string>();
-	public System.Collections.Generic.List<string> m_CanUserLinePath = new System.Collections.Generic.List<string>();
+	public System.Collections.Generic.List<string> m_CanUseLinePath = new System.Collections.Generic.List<string>();
 	static public iTweenPathMgr Instance{
 		get {
 			if(_instance==null){
@@ -15,7 +15,7 @@ public class iTweenPathMgr {
 	{
 		// Cleared first so repeated calls don't duplicate names.
 		m_CanUseSmallPath.Clear();
-		m_CanUserLinePath.Clear();
+		m_CanUseLinePath.Clear();
 		foreach (System.Collections.Generic.KeyValuePair<string, iTweenPath> _Path in iTweenPath.paths)
 		{
 			// Matches anywhere in the name; a name holding both markers goes only to the small
@@ -26,7 +26,7 @@ public class iTweenPathMgr {
 			}
 			else if(_Path.Key.IndexOf("line_") != -1)
 			{
-				m_CanUserLinePath.Add(_Path.Key);					
+				m_CanUseLinePath.Add(_Path.Key);					
 			}
 		}
 	}

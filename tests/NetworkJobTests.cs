@@ -139,11 +139,11 @@ public class NetworkJobTests
         {
             game.Register();
             List<NoticeAnnouncement> answers = new List<NoticeAnnouncement>();
-            NetGameDelegate.OnNikeNameResult = answers.Add;
+            NetGameDelegate.OnNickNameResult = answers.Add;
             NetLogicFunc.CreateNickName("Fisher");
             NetLogicFunc.CreateNickName("");
             game.Until(delegate () { return answers.Count == 2; });
-            NetGameDelegate.OnNikeNameResult = null;
+            NetGameDelegate.OnNickNameResult = null;
             Assert.Equal(NoticeAnnouncement.EventType.kNickNameSuccess, answers[0].m_eventType);
             Assert.Equal("Fisher", answers[0].m_content);
             Assert.Equal(NoticeAnnouncement.EventType.kNickNameError, answers[1].m_eventType);
@@ -191,7 +191,7 @@ public class NetworkJobTests
                 NetLogicFunc.RequestFire();
             }
             game.Until(delegate () { return fires.Count == 501; });
-            Assert.True(game.UntilServer("<- ReuqestFire m_iCannonIndex=3"));
+            Assert.True(game.UntilServer("<- RequestFire m_iCannonIndex=3"));
             NetGameDelegate.OnRequestUserFireResult = null;
             Assert.Equal(RequestFireResult.Result.kSuccess, fires[0].m_result);
             Assert.Equal(4990UL, fires[0].m_iHaveGoldCoin);

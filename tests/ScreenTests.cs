@@ -213,7 +213,7 @@ public class ScreenTests
             Assert.Null(Find("UIHuodongGift/share"));
             game.Click("UIHuodongGift", "OnClickClose");
 
-            GameServer.Push("SynPlayerData m_InstanceGUID=me m_huodong.MembershipValidNum=3 m_huodong.MembershipGetDate=2000-01-01 m_huodong.shareQQ=3 m_huodong.shareQzone=3 m_huodong.shareWeixin=3 m_huodong.shareCircel=3");
+            GameServer.Push("SynPlayerData m_InstanceGUID=me m_huodong.MembershipValidNum=3 m_huodong.MembershipGetDate=2000-01-01 m_huodong.shareQQ=3 m_huodong.shareQzone=3 m_huodong.shareWeixin=3 m_huodong.shareCircle=3");
             Assert.True(game.Until(delegate () { return TestGame.Data.MembershipValidNum == 3; }));
             game.Click("UIHuodong", "OnClickNobilityGift");
             Assert.Equal("Claim", Label("UIHuodongGift/gift", "giftButtonLabel"));

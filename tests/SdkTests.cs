@@ -55,7 +55,7 @@ public class SdkTests
             Assert.Equal(-1, (int)FishGameApp.Instance.GameState.CurRoomIndex);
             Assert.Empty(TestGame.Data.RoomMemberInfo);
             Assert.Null(GameObject.Find("GameScene"));
-            Assert.Equal(GameStateMgr.State.kUI, FishGameApp.Instance.GameState.SecneState);
+            Assert.Equal(GameStateMgr.State.kUI, FishGameApp.Instance.GameState.SceneState);
             Assert.Equal(UI_STATE.ThirdSDKLoginWindow, UIStateManage.Instance.CurState);
             Assert.Contains("doSdkQuit", JavaSide.Calls);
         }

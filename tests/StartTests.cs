@@ -8,12 +8,12 @@ public class StartTests
     {
         GameConfigure.Instance.notificationInfoList.Clear();
         iTweenPathMgr.Instance.m_CanUseSmallPath.Clear();
-        iTweenPathMgr.Instance.m_CanUserLinePath.Clear();
+        iTweenPathMgr.Instance.m_CanUseLinePath.Clear();
         using (TestGame game = new TestGame())
         {
             Assert.NotEmpty(GameConfigure.Instance.notificationInfoList);
             Assert.Equal(new string[] { "small_01", "small_02" }, iTweenPathMgr.Instance.m_CanUseSmallPath);
-            Assert.Equal(new string[] { "line_01", "line_02", "line_03" }, iTweenPathMgr.Instance.m_CanUserLinePath);
+            Assert.Equal(new string[] { "line_01", "line_02", "line_03" }, iTweenPathMgr.Instance.m_CanUseLinePath);
             game.Register();
             game.EnterRoom0();
             NetLogicFunc.RequestLeaveRoom();

@@ -110,7 +110,7 @@ public partial class GameServer
                 conn.m_cannon = msg.m_index;
                 Send(conn, new NoticeUserChgCannon { net_guid = account.m_guid, m_iCannonIndex = msg.m_index });
                 break;
-            case ReuqestFire msg:
+            case RequestFire msg:
                 List<CannonInfo> cannons;
                 UInt64 cost = (UInt64)(cfg.roomCannonInfoDic.TryGetValue(conn.m_room, out cannons) && msg.m_iCannonIndex < cannons.Count ? cannons[msg.m_iCannonIndex].score : 1);
                 bool fire = account.m_gold >= cost;

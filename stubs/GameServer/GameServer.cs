@@ -263,8 +263,8 @@ public partial class GameServer
             {
                 m_conns.Add(conn);
                 Write("connected");
-                ConncetedServerResult greet = new ConncetedServerResult();
-                greet.m_result = ConncetedServerResult.Result.kSuccess;
+                ConnectedServerResult greet = new ConnectedServerResult();
+                greet.m_result = ConnectedServerResult.Result.kSuccess;
                 const string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789";
                 for (int i = 0; i < 16; i++)
                 {
