@@ -354,7 +354,7 @@ namespace CS_Protocol
         {
             PackPacket packet = new PackPacket();
             packet.PushByte((byte)m_type);
-            packet.PushByteArray(m_robotGUID.ToByteArray(), 16);
+            packet.PushByteArray(m_robotGUID.ToByteArray(), ConstLength.GUID_LENGTH);
             MakePacket(packet);
             return packet;
         }
@@ -368,8 +368,8 @@ namespace CS_Protocol
                 return false;
             }
             m_type = (Type)nRes;
-            byte[] guidBytes = new byte[16];
-            if (!packet.PopByteArray(ref guidBytes, 16))
+            byte[] guidBytes = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref guidBytes, ConstLength.GUID_LENGTH))
             {
                 return false;
             }

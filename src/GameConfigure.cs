@@ -94,8 +94,8 @@ public class GameConfigure  {
         /*-------------------------------------------------------------------------*/
         notificationConfigure = new Configure();
 
-        string text2 = (Resources.Load("Cfg/NotificationCfg") as TextAsset).text;
-        notificationConfigure.Load(text2);
+        string notificationText = (Resources.Load("Cfg/NotificationCfg") as TextAsset).text;
+        notificationConfigure.Load(notificationText);
 
         LoadNotificationData();
     }

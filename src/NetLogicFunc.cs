@@ -26,7 +26,7 @@ public class NetLogicFunc
             UIPopupDialog.Instance.ShowDialog(UICommon.GetString("UI_Login_AccountNull"), null, UIPopupDialog.DialogButtonType.kOk);
             return false;
         }
-        else if (account.Length < 6 || account.Length > 16)
+        else if (account.Length < 6 || account.Length > ConstLength.MAX_ACCOUNT)
         {
             UIPopupDialog.Instance.ShowDialog(UICommon.GetString("UI_Login_AccountLengthError"), null, UIPopupDialog.DialogButtonType.kOk);
             return false;
@@ -41,7 +41,7 @@ public class NetLogicFunc
             UIPopupDialog.Instance.ShowDialog(UICommon.GetString("UI_Login_PswNull"), null, UIPopupDialog.DialogButtonType.kOk);
             return false;
         }
-        else if (psw.Length < 6 || psw.Length > 16)
+        else if (psw.Length < 6 || psw.Length > ConstLength.MAX_PASSWORD)
         {
             UIPopupDialog.Instance.ShowDialog(UICommon.GetString("UI_Login_PswLengthError"), null, UIPopupDialog.DialogButtonType.kOk);
             return false;

@@ -19,11 +19,10 @@ namespace SC_Protocol
         }
 
         /// <summary>
-        /// The heartbeat carries no body; the packet is built but nothing is popped from it.
+        /// The heartbeat carries no body, so nothing is popped.
         /// </summary>
         public override bool UnPack(byte[] byte_list)
         {
-            UnPackPacket packet = new UnPackPacket(byte_list);            
             return true;
         }
 
@@ -58,9 +57,9 @@ namespace SC_Protocol
             packet.PushByte((byte)m_result);
             // The key travels as a fixed 16-byte field; Convert2Bytes fills this buffer, and
             // UnPack reads exactly 16 bytes back.
-            byte[] ss = new byte[16];
-            NetFunction.Convert2Bytes(m_key, ref ss);
-            packet.PushByteArray(ss, 16);
+            byte[] keyBytes = new byte[16];
+            NetFunction.Convert2Bytes(m_key, ref keyBytes);
+            packet.PushByteArray(keyBytes, 16);
             MakePacket(packet);
             return packet;
         }
@@ -76,12 +75,12 @@ namespace SC_Protocol
             }
             m_result = (Result)(nRes);
 
-            byte[] ss = new byte[16];
-            if (!packet.PopByteArray(ref ss, 16))
+            byte[] keyBytes = new byte[16];
+            if (!packet.PopByteArray(ref keyBytes, 16))
             {
                 return false;
             }
-            NetFunction.Convert2String(ss, ref m_key);
+            NetFunction.Convert2String(keyBytes, ref m_key);
             return true;
         }
     }
@@ -224,7 +223,7 @@ namespace SC_Protocol
             PackPacket packet = new PackPacket();
             // The instance GUID always goes first as its 16-byte Guid.ToByteArray form, and UnPack
             // rebuilds it with new Guid(byte[]).
-            packet.PushByteArray(m_InstanceGUID.ToByteArray(), 16); //用户全球ID
+            packet.PushByteArray(m_InstanceGUID.ToByteArray(), ConstLength.GUID_LENGTH); //用户全球ID
             // Nicknames occupy a fixed 17-byte field on the wire; Pack and UnPack must agree on
             // this width or every later field shifts.
             byte[] playerName = new byte[17];
@@ -279,8 +278,8 @@ namespace SC_Protocol
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
             
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -466,7 +465,7 @@ namespace SC_Protocol
         public override PackPacket Pack()
         {
             PackPacket packet = new PackPacket();
-            packet.PushByteArray(m_InstanceGUID.ToByteArray(), 16); //用户全球ID
+            packet.PushByteArray(m_InstanceGUID.ToByteArray(), ConstLength.GUID_LENGTH); //用户全球ID
             packet.PushUInt64(m_iGoldCoin);
             MakePacket(packet);
             return packet;
@@ -475,8 +474,8 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -673,7 +672,7 @@ namespace SC_Protocol
         public override PackPacket Pack()
         {
             PackPacket packet = new PackPacket();
-            packet.PushByteArray(net_guid.ToByteArray(), 16);
+            packet.PushByteArray(net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
             packet.PushByte((byte)m_result);
             packet.PushUInt32(m_goldCoin);
             MakePacket(packet);
@@ -683,8 +682,8 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -874,7 +873,7 @@ namespace SC_Protocol
             packet.PushUInt16(m_PumpValue);
             for (int i = 0; i < m_iCount; ++i)
             {
-                packet.PushByteArray(m_MemberList[i].net_guid.ToByteArray(), 16);
+                packet.PushByteArray(m_MemberList[i].net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
                 packet.PushByte(m_MemberList[i].m_Index);
                 packet.PushByte((byte)m_MemberList[i].m_BelongType);
                 byte[] playerName = new byte[17];
@@ -909,8 +908,8 @@ namespace SC_Protocol
             {
                 NetRoomMemberInfo netRoomMemberInfo = new NetRoomMemberInfo();
 
-                byte[] single_guid = new byte[16];
-                if (!packet.PopByteArray(ref single_guid, 16))
+                byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+                if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
                 {
                     return false;
                 }
@@ -1029,7 +1028,7 @@ namespace SC_Protocol
         {
             PackPacket packet = new PackPacket();
 
-            packet.PushByteArray(member.net_guid.ToByteArray(), 16);
+            packet.PushByteArray(member.net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
             packet.PushByte(member.m_Index);
             packet.PushByte((byte)member.m_BelongType);
             byte[] playerName = new byte[17];
@@ -1046,8 +1045,8 @@ namespace SC_Protocol
         {
             member = new NetRoomMemberInfo();
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -1104,7 +1103,7 @@ namespace SC_Protocol
         {
             PackPacket packet = new PackPacket();
 
-            packet.PushByteArray(net_guid.ToByteArray(), 16);
+            packet.PushByteArray(net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
             MakePacket(packet);
             return packet;
         }
@@ -1112,8 +1111,8 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -1136,7 +1135,7 @@ namespace SC_Protocol
         public override PackPacket Pack()
         {
             PackPacket packet = new PackPacket();
-            packet.PushByteArray(net_guid.ToByteArray(), 16);
+            packet.PushByteArray(net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
             packet.PushByte(m_iCannonIndex);
             MakePacket(packet);
             return packet;
@@ -1145,8 +1144,8 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -1215,7 +1214,7 @@ namespace SC_Protocol
         public override PackPacket Pack()
         {
             PackPacket packet = new PackPacket();
-            packet.PushByteArray(net_guid.ToByteArray(), 16);
+            packet.PushByteArray(net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
             packet.PushByte(m_iCannonIndex);
             MakePacket(packet);
             return packet;
@@ -1224,8 +1223,8 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -1252,7 +1251,7 @@ namespace SC_Protocol
         public override PackPacket Pack()
         {
             PackPacket packet = new PackPacket();
-            packet.PushByteArray(net_guid.ToByteArray(), 16);
+            packet.PushByteArray(net_guid.ToByteArray(), ConstLength.GUID_LENGTH);
             packet.PushByte((byte)m_type);
             packet.PushUInt32(m_iScore);
             MakePacket(packet);
@@ -1262,8 +1261,8 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] single_guid = new byte[16];
-            if (!packet.PopByteArray(ref single_guid, 16))
+            byte[] single_guid = new byte[ConstLength.GUID_LENGTH];
+            if (!packet.PopByteArray(ref single_guid, ConstLength.GUID_LENGTH))
             {
                 return false;
             }
@@ -1299,7 +1298,7 @@ namespace SC_Protocol
             PackPacket packet = new PackPacket();
             // The boss-kill name field is 16 bytes wide, unlike the 17-byte name fields in the
             // other messages, so both sides must use 16 here.
-            byte[] playerName = new byte[16];
+            byte[] playerName = new byte[ConstLength.MAX_NAMESIZE];
             NetFunction.Convert2Bytes(m_userName, ref playerName);
             packet.PushByteArray(playerName, playerName.Length);
             packet.PushByte((byte)m_fishType);
@@ -1312,7 +1311,7 @@ namespace SC_Protocol
         public override bool UnPack(byte[] byte_list)
         {
             UnPackPacket packet = new UnPackPacket(byte_list);
-            byte[] playerName = new byte[16];
+            byte[] playerName = new byte[ConstLength.MAX_NAMESIZE];
             if (!packet.PopByteArray(ref playerName, playerName.Length))
             {
                 return false;
@@ -1718,12 +1717,12 @@ namespace SC_Protocol
             }
             // m_size is read from the packet, so the buffer is exactly as long as the server
             // declared.
-            byte[] ss = new byte[m_size];
-            if (!packet.PopByteArray(ref ss, m_size))
+            byte[] content = new byte[m_size];
+            if (!packet.PopByteArray(ref content, m_size))
             {
                 return false;
             }
-            NetFunction.Convert2String(ss, ref m_content);
+            NetFunction.Convert2String(content, ref m_content);
 
             byte b = 0;
             if (!packet.PopByte(ref b))

@@ -77,8 +77,7 @@ public class UIHuafei :UIState
 
     private void InitExchangeLog()
     {
-        int num = 0;
-        num = ExchangeHistory.Instance.m_exchangeLogList.Count;
+        int num = ExchangeHistory.Instance.m_exchangeLogList.Count;
         if (num <= 0)
         {
             chgEmptyLabel.text = UICommon.GetString("UI_HuafeiChgEmpty");

@@ -66,12 +66,10 @@ public class UIIap : UIState
     {
         int num = GameConfigure.Instance.iapInfoList.Count;
         itemStorage.ReBuild(num);
-        int index = 0;
         for (int i = 0; i < num; i++)
         {
             UIIapItem item = itemStorage.m_ListObj[i].GetComponent<UIIapItem>();
-            item.Init(GameConfigure.Instance.iapInfoList[index]);
-            index++;
+            item.Init(GameConfigure.Instance.iapInfoList[i]);
         }
 
         itemStorage.transform.GetComponentInParent<UIScrollView>().ResetPosition();
