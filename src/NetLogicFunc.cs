@@ -178,8 +178,8 @@ public class NetLogicFunc
     {
         if (NetBox.ClientNetWork.Instance.IsConnected)
         {
-            RequestLogOut log = new RequestLogOut();
-            PackPacket pack = log.Pack();
+            RequestLogOut request = new RequestLogOut();
+            PackPacket pack = request.Pack();
             NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
         }
     }
@@ -208,77 +208,77 @@ public class NetLogicFunc
 
     static public void CreateNickName(string nickName)
     {
-        RequestCreateRoleName log = new RequestCreateRoleName();
-        log.m_name = nickName;
-        PackPacket pack = log.Pack();
+        RequestCreateRoleName request = new RequestCreateRoleName();
+        request.m_name = nickName;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     static public void RequestEnterRoom(int roomIndex, int cannonIndex)
     {
-        RequestEnterRoom log = new RequestEnterRoom();
-        log.m_RoomType = (byte)roomIndex;
-        log.m_CannonIndex = (byte)cannonIndex;
-        PackPacket pack = log.Pack();
+        RequestEnterRoom request = new RequestEnterRoom();
+        request.m_RoomType = (byte)roomIndex;
+        request.m_CannonIndex = (byte)cannonIndex;
+        PackPacket pack = request.Pack();
         UISceneLoadingWidget.Instance.Show(string.Empty);
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     static public void RequestLeaveRoom()
     {
-        RequestLeaveRoom log = new RequestLeaveRoom();
-        PackPacket pack = log.Pack();
+        RequestLeaveRoom request = new RequestLeaveRoom();
+        PackPacket pack = request.Pack();
         UILoadingWidget.Instance.Show(UICommon.GetString("UI_Send_LeaveRoom"), 0.7f);
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     static public void RequestRobotJoin()
     {
-        RequestRobotJoin log = new RequestRobotJoin();
-        PackPacket pack = log.Pack();
+        RequestRobotJoin request = new RequestRobotJoin();
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     static public void RequestRobotCancel(RequestRobotCancel.Type type, System.Guid robotGUID = new System.Guid() )
     {
-        RequestRobotCancel log = new RequestRobotCancel();
-        log.m_type = type;
-        log.m_robotGUID = robotGUID;
-        PackPacket pack = log.Pack();
+        RequestRobotCancel request = new RequestRobotCancel();
+        request.m_type = type;
+        request.m_robotGUID = robotGUID;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     static public void RequestChgCannon(int cannonIndex)
     {
-        RequestChgCannon log = new RequestChgCannon();
-        log.m_index = (byte)cannonIndex;
-        PackPacket pack = log.Pack();
+        RequestChgCannon request = new RequestChgCannon();
+        request.m_index = (byte)cannonIndex;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     static public void RequestFire()
     {
-        RequestFire log = new RequestFire();
-        log.m_iCannonIndex = (byte)FishGameApp.Instance.GameState.CurCannonIndex;
-        PackPacket pack = log.Pack();
+        RequestFire request = new RequestFire();
+        request.m_iCannonIndex = (byte)FishGameApp.Instance.GameState.CurCannonIndex;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     public static void OnHitFish(FishType type, int score, int cannonIndex )
     {
-        CS_Protocol.OnHitFish log = new CS_Protocol.OnHitFish();
-        log.m_type = type;
-        log.m_score = (UInt16)score;
-        log.m_iCannonIndex = (byte)cannonIndex;
-        PackPacket pack = log.Pack();
+        CS_Protocol.OnHitFish request = new CS_Protocol.OnHitFish();
+        request.m_type = type;
+        request.m_score = (UInt16)score;
+        request.m_iCannonIndex = (byte)cannonIndex;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
     public static void AddMoeny(int count )
     {
-        AddMoney log = new AddMoney();
-        log.m_iCount = (UInt32)count;
-        PackPacket pack = log.Pack();
+        AddMoney request = new AddMoney();
+        request.m_iCount = (UInt32)count;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
@@ -291,9 +291,9 @@ public class NetLogicFunc
 
     public static void RequestGift(string code)
     {
-        RequestGift requestReward = new RequestGift();
-        requestReward.code = code;
-        PackPacket pack = requestReward.Pack();
+        RequestGift request = new RequestGift();
+        request.code = code;
+        PackPacket pack = request.Pack();
         NetBox.ClientNetWork.Instance.Send(pack.ByteArray());
     }
 
@@ -598,8 +598,8 @@ public class NetLogicFunc
     static public void SC_SynPlayerPumpValue(SC_Protocol.SynPlayerPump param)
     {
         SDebug.Log("SC_SynPlayerPumpValue");
-        Int16 f = (Int16)param.m_iPump;
-        FishGameApp.Instance.DataCenter.m_PumpValue = f * 0.001;
+        Int16 pump = (Int16)param.m_iPump;
+        FishGameApp.Instance.DataCenter.m_PumpValue = pump * 0.001;
 
         if (FishGameApp.Instance.DataCenter.m_bigFishPump.ContainsKey(param.m_FishType))
         {
@@ -646,8 +646,8 @@ public class NetLogicFunc
         FishGameApp.Instance.GameState.CurRoomIndex = param.m_roomIndex;
         FishGameApp.Instance.DataCenter.RoomMemberInfo = param.m_MemberList;
         UnityCommonFunction.Instance.LoadLevelAdditiveAsync("GameScene", endCallback.ToArray(), 2f);
-        Int16 f = (Int16)param.m_PumpValue;
-        FishGameApp.Instance.DataCenter.m_PumpValue = f * 0.001;
+        Int16 pump = (Int16)param.m_PumpValue;
+        FishGameApp.Instance.DataCenter.m_PumpValue = pump * 0.001;
 
         AudioController.Stop("BG_01");
         AudioController.PlayMusic("BG_02");
