@@ -3,7 +3,7 @@ using Xunit;
 public class AccountFormatTests
 {
     [Fact]
-    public void J4_CheckAccountFormatPassesGoodInputAndShowsEachRulesDialog()
+    public void CheckAccountFormatPassesGoodInputAndShowsEachRulesDialog()
     {
         using (TestGame game = new TestGame())
         {

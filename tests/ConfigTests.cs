@@ -6,7 +6,7 @@ using Xunit;
 public class ConfigTests
 {
     [Fact]
-    public void J2_InitializeFillsEveryTableFromShippedCfg()
+    public void InitializeFillsEveryTableFromShippedCfg()
     {
         GameConfigure tables = GameConfigure.Instance;
         tables.Initialize();

@@ -48,7 +48,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J5_RegisterLogsInAndTakenNameShowsDialog()
+    public void RegisterLogsInAndTakenNameShowsDialog()
     {
         using (TestGame game = new TestGame())
         {
@@ -61,7 +61,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J6_AccountLoginSavesLoginAndOpensRoomAndRewardWindows()
+    public void AccountLoginSavesLoginAndOpensRoomAndRewardWindows()
     {
         using (TestGame game = new TestGame())
         {
@@ -78,7 +78,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J7_GuestLoginLogsInAsVisitor()
+    public void GuestLoginLogsInAsVisitor()
     {
         using (TestGame game = new TestGame())
         {
@@ -91,7 +91,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J9_LogoutDisconnectsAndShowsSdkLoginWindow()
+    public void LogoutDisconnectsAndShowsSdkLoginWindow()
     {
         using (TestGame game = new TestGame())
         {
@@ -111,7 +111,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J10_LoginSyncFillsDataCenter()
+    public void LoginSyncFillsDataCenter()
     {
         using (TestGame game = new TestGame())
         {
@@ -133,7 +133,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J11_NicknameSuccessAndEmptyNameError()
+    public void NicknameSuccessAndEmptyNameError()
     {
         using (TestGame game = new TestGame())
         {
@@ -151,7 +151,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J12_EnterRoomRobotsLeaveAndTooLittleGold()
+    public void EnterRoomRobotsLeaveAndTooLittleGold()
     {
         using (TestGame game = new TestGame())
         {
@@ -176,7 +176,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J13_CannonFireHitAddMoneyRefreshAndBossNoticeAndFireWithoutGold()
+    public void CannonFireHitAddMoneyRefreshAndBossNoticeAndFireWithoutGold()
     {
         using (TestGame game = new TestGame())
         {
@@ -217,7 +217,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J14_EachAnnouncementEventType()
+    public void EachAnnouncementEventType()
     {
         using (TestGame game = new TestGame())
         {
@@ -247,7 +247,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J15_TurretRewardGiftCodesLoginRewardAndVip()
+    public void TurretRewardGiftCodesLoginRewardAndVip()
     {
         using (TestGame game = new TestGame())
         {
@@ -274,7 +274,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J16_EmailListedAndAttachmentShowsReward()
+    public void EmailListedAndAttachmentShowsReward()
     {
         using (TestGame game = new TestGame())
         {
@@ -288,7 +288,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J17_IconAndGoldLockDialogsAndLockAsksAtNextLogin()
+    public void IconAndGoldLockDialogsAndLockAsksAtNextLogin()
     {
         using (TestGame game = new TestGame())
         {
@@ -309,7 +309,7 @@ public class NetworkJobTests
     }
 
     [Fact]
-    public void J25_ServerPingIsAnsweredWithSameText()
+    public void ServerPingIsAnsweredWithSameText()
     {
         using (TestGame game = new TestGame())
         {

@@ -41,7 +41,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J18_VoucherExchangeListsSendsReducesAndKeepsHistoryAcrossRestart()
+    public void VoucherExchangeListsSendsReducesAndKeepsHistoryAcrossRestart()
     {
         string keep = Path.GetTempFileName();
         using (TestGame game = new TestGame())
@@ -89,7 +89,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J18_TooFewVouchersBadPhoneAndRefusedExchangeShowDialogs()
+    public void TooFewVouchersBadPhoneAndRefusedExchangeShowDialogs()
     {
         using (TestGame game = new TestGame())
         {
@@ -121,7 +121,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J19_RoomHelpListsRoomsOneToLast()
+    public void RoomHelpListsRoomsOneToLast()
     {
         using (TestGame game = new TestGame())
         {
@@ -138,7 +138,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J20_ActivitiesTipNewUserGiftAndKillBossPage()
+    public void ActivitiesTipNewUserGiftAndKillBossPage()
     {
         using (TestGame game = new TestGame())
         {
@@ -179,7 +179,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J21_GiftWindowPanelsBuyThroughSdkMembershipOncePerDayAndShares()
+    public void GiftWindowPanelsBuyThroughSdkMembershipOncePerDayAndShares()
     {
         using (TestGame game = new TestGame())
         {
@@ -241,7 +241,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J22_ShopListsItemsOpensSmsPanelAndFollowsOwnCoins()
+    public void ShopListsItemsOpensSmsPanelAndFollowsOwnCoins()
     {
         using (TestGame game = new TestGame())
         {
@@ -276,7 +276,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J23_LeaderboardRowsTopThreeSpritesPlaceholderAndNoRank()
+    public void LeaderboardRowsTopThreeSpritesPlaceholderAndNoRank()
     {
         using (TestGame game = new TestGame())
         {
@@ -310,7 +310,7 @@ public class ScreenTests
     }
 
     [Fact]
-    public void J24_SpriteFadesFromStartToEndOverTime()
+    public void SpriteFadesFromStartToEndOverTime()
     {
         using (TestGame game = new TestGame())
         {

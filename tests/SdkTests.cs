@@ -10,7 +10,7 @@ public class SdkTests
     }
 
     [Fact]
-    public void J3_VersionCheckRefusedShowsIllegalDialogWhoseOkQuits_ChannelSentOnLogin()
+    public void VersionCheckRefusedShowsIllegalDialogWhoseOkQuits_ChannelSentOnLogin()
     {
         using (TestGame game = new TestGame())
         {
@@ -33,7 +33,7 @@ public class SdkTests
     }
 
     [Fact]
-    public void J8_Login360LogsInWithSdkAccount_FailedLoginInRoomLeavesLogsOutAndQuitsSdk()
+    public void Login360LogsInWithSdkAccount_FailedLoginInRoomLeavesLogsOutAndQuitsSdk()
     {
         using (TestGame game = new TestGame())
         {
@@ -62,7 +62,7 @@ public class SdkTests
     }
 
     [Fact]
-    public void J22_ShopBuyUnpaidLogsNoOrder_PaidByTestVerifiesAddsGoldAndSavesOrder()
+    public void ShopBuyUnpaidLogsNoOrder_PaidByTestVerifiesAddsGoldAndSavesOrder()
     {
         using (TestGame game = new TestGame())
         {
@@ -101,7 +101,7 @@ public class SdkTests
     }
 
     [Fact]
-    public void J26_QuitRealNameAndAntiAddictionReachSdk()
+    public void QuitRealNameAndAntiAddictionReachSdk()
     {
         using (TestGame game = new TestGame())
         {

@@ -4,7 +4,7 @@ using Xunit;
 public class StartTests
 {
     [Fact]
-    public void J1_StartLoadsTablesKeepsOneAudioControllerAndSortsTweenPaths()
+    public void StartLoadsTablesKeepsOneAudioControllerAndSortsTweenPaths()
     {
         GameConfigure.Instance.notificationInfoList.Clear();
         iTweenPathMgr.Instance.m_CanUseSmallPath.Clear();
