@@ -194,9 +194,9 @@ public class GameConfigure  {
     {
         rewardInfoDic.Clear();
 
-        int rewardList = configure.CountArray("Reward");
+        int rewardNum = configure.CountArray("Reward");
 
-        for (int i = 0; i < rewardList; i++)
+        for (int i = 0; i < rewardNum; i++)
         {
             RewardData data = new RewardData();
             // The reward index is the row position; no index column is read.
@@ -233,13 +233,13 @@ public class GameConfigure  {
         	// example from a trailing '|', makes int.Parse throw.
         	string[] strScoreGrade = fishScoreGrade.Split('|');
 
-            ObscuredInt[] FishScoreGrade = new ObscuredInt[strScoreGrade.Length];
-        	for(int k = 0 ; k < FishScoreGrade.Length ; k++)
+            ObscuredInt[] scoreGrade = new ObscuredInt[strScoreGrade.Length];
+        	for(int k = 0 ; k < scoreGrade.Length ; k++)
         	{
-                FishScoreGrade[k] = int.Parse(strScoreGrade[k]);
+                scoreGrade[k] = int.Parse(strScoreGrade[k]);
         	}
         	
-        	fishInfo.m_iScore = FishScoreGrade;
+        	fishInfo.m_iScore = scoreGrade;
 
             // Silver coin only when the cell is exactly "0". A padded " 0" counts as gold.
             fishInfo.m_bSilverCoin = configure.GetArray("Fish", i, 3) == "0";
@@ -281,8 +281,8 @@ public class GameConfigure  {
 		 info.m_iMaxNum = int.Parse(configure.GetArray2("Room", "huafeiInfo", i, 1).Trim());
 		 // Trigger rows are found by the room index read from this row, so room 2 reads
 		 // "huafeiRefeshTrigger2". The key in huafeiCfgDic is still the row position.
-		 int typelist = configure.CountArray2("Room", "huafeiRefeshTrigger" + info.m_roomIndex.ToString());
-		 for (int j = 0; j < typelist; j++)
+		 int triggerNum = configure.CountArray2("Room", "huafeiRefeshTrigger" + info.m_roomIndex.ToString());
+		 for (int j = 0; j < triggerNum; j++)
          {
 		    // Type and chance are added together, so the same position in m_typeList and
 		    // m_RefeshChance describes one trigger.

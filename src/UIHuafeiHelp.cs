@@ -23,7 +23,7 @@ public class UIHuafeiHelp : UIState
         // Entry 0 of roomInfoDic is skipped: the list gets Count - 1 rows, and row n shows
         // roomInfoDic[n + 1]. With 4 rooms, rows 0..2 show rooms 1..3.
         storage.ReBuild(GameConfigure.Instance.roomInfoDic.Count - 1);
-        for (int i = storage.m_ListObj.Count, index = 0; index < i; index++)
+        for (int count = storage.m_ListObj.Count, index = 0; index < count; index++)
         {
             UIRoomItem item = storage.m_ListObj[index].GetComponent<UIRoomItem>();
             item.Initialize(GameConfigure.Instance.roomInfoDic[index + 1]);
