@@ -1296,8 +1296,8 @@ namespace SC_Protocol
         public override PackPacket Pack()
         {
             PackPacket packet = new PackPacket();
-            // The boss-kill name field is 16 bytes wide, unlike the 17-byte name fields in the
-            // other messages, so both sides must use 16 here.
+            // The boss-kill name field is MAX_NAMESIZE (16) bytes wide, unlike the 17-byte name
+            // fields in the other messages, so both sides must use that width here.
             byte[] playerName = new byte[ConstLength.MAX_NAMESIZE];
             NetFunction.Convert2Bytes(m_userName, ref playerName);
             packet.PushByteArray(playerName, playerName.Length);
